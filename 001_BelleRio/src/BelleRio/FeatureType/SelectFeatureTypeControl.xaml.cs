@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace BelleRio
+{
+    public partial class SelectFeatureTypeControl : UserControl
+    {
+        public SelectFeatureTypeControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

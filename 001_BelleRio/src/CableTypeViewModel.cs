@@ -1,0 +1,47 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using ValvaVo;
+
+namespace BelleRio
+{
+    public class CableTypeViewModel : ObservableValidator
+    {
+        private readonly CableType _cableType;
+
+        public CableTypeViewModel()
+        {
+        }
+
+        public CableTypeViewModel(CableType cableType)
+        {
+            if (cableType == null) return;
+            
+            _cableType = cableType;
+
+            Name = _cableType.CableTypeName;
+            Filename = _cableType.Filename;
+            if (string.IsNullOrEmpty(Filename))
+            {
+                var image = new Image();
+                image.Source = new BitmapImage(new Uri("kabel.png", UriKind.Relative));
+            }
+        }
+
+        public void Save()
+        {
+            _cableType.CableTypeName = Name;
+            _cableType.Filename = Filename;
+        }
+
+        [Required]
+        [StringLength(3)]
+        public string Name { get; set; }
+
+        public string? Filename { get; set; }
+
+        public Image CableImage { get; set; }
+    }
+}

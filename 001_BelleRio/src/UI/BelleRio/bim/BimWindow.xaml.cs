@@ -1,0 +1,32 @@
+using System.Windows;
+using ValvaVo;
+
+namespace BelleRio
+{
+    public partial class BimWindow
+    {
+        public BimWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void ButtonOk_Click(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is BimViewModel bimViewModel)
+            {
+                if (bimViewModel.Val())
+                {
+                    return;
+                }
+                bimViewModel.Save();
+            }
+            Close();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            BimBlockControl.DataContext = DataContext;
+            BimControl.DataContext = DataContext;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Controls;
+namespace BelleRio;
+
+public partial class CablesControl
+{
+    public CablesControl()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace ValvaVo
+{
+    public class LayerType : Layer
+    {
+        [ForeignKey("ParentLayerGuid")]
+        public ICollection<Layer> Layers { get; set; }
+    }
+}

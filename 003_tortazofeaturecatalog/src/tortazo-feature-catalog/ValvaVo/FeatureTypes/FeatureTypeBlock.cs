@@ -1,0 +1,7 @@
+namespace ValvaVo
+{
+    public class FeatureTypeBlock : FeatureType
+    {
+        public override string InheritanceJSonValue { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Reflection;
+
+namespace GarsaTix
+{
+	public class FunctionsAssemblyResolver
+	{
+		public static void RedirectAssembly()
+		{
+			var searchAssemblies =
+				AppDomain.CurrentDomain.GetAssemblies()
+					.OrderByDescending(a => a.FullName)
+					.Select(a => a.FullName)
+					.ToList();
+
+			AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+		}
+
+		private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+		{ 
+			AssemblyName requestedAssembly = new AssemblyName(args.Name);
+			Assembly resultAssembly = null;
+
+			AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
+			try
+			{
+				resultAssembly = Assembly.Load(requestedAssembly.Name);
+			}
+			catch (Exception)
+			{
+			}
+			AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+
+			return resultAssembly;
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using GarsaTix;
+using ValvaVo;
+using System.Data.Entity;
+using BelleRio;
+using System.Runtime.InteropServices;
+using System.Windows.Interop;
+using Microsoft.Win32;
+
+namespace TortazoLeader
+{
+	/// <summary>
+	/// Interaction logic for MainWindow.xaml
+	/// </summary>
+	public partial class MainWindow : Window
+	{
+		ModelContext _context;
+		public MainWindow()
+		{
+			InitializeComponent();
+		}
+
+
+		private void ButtonClose_Click(object sender, RoutedEventArgs e)
+		{
+			CablesViewModel vm = this.DataContext as CablesViewModel;
+			if (vm != null)
+			{
+				if (vm.Val())
+					return;
+			}
+			else
+			{
+				return;
+			}
+			vm.Save();
+			_context.SaveChanges();
+			RegistryKey localMachineX32 =
+			RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
+
+			RegistryKey key = localMachineX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
+			if (key == null)
+			{
+				localMachineX32.CreateSubKey(@"Software\TALVONIX\TORTAZO2027");
+				key = localMachineX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
+				if (key == null)
+				{
+					return;
+				}
+			}
+			key.SetValue("TORTAZO_L_PRODUCTNAME", vm.CurrentCable.ProductName);
+			key.SetValue("TORTAZO_L_NS_CODE", vm.CurrentCable.NsCode);
+			key.SetValue("TORTAZO_L_EL_NO", vm.CurrentCable.ElNo);
+			this.Close();
+		}
+
+		private void Window_SourceInitialized(object sender, EventArgs e)
+		{
+			FunctionsAssemblyResolver.RedirectAssembly();
+			this.HideMinimizeAndMaximizeButtons();
+			_context = new ModelContext();
+			_context.CableTypes.Load();
+			_context.Cables.Load();
+			Guid cableId = Guid.Empty;
+			string[] commands = Environment.GetCommandLineArgs();
+			if(commands.Length > 1)
+			{
+				Guid.TryParse(commands[1], out cableId);
+			}
+			CablesViewModel viewModel = new CablesViewModel(_context, cableId);
+			this.DataContext = viewModel;
+		}
+	}
+
+	static class WindowExtensions
+	{
+		// from winuser.h
+		private const int GWL_STYLE = -16,
+		  WS_MAXIMIZE_BOX = 0x10000, WS_MINIMIZE_BOX = 0x20000;
+
+		[DllImport("user32.dll")]
+		private static extern int GetWindowLong(IntPtr hwnd, int index);
+
+		[DllImport("user32.dll")]
+		private static extern int SetWindowLong(IntPtr hwnd, int index, int value);
+
+		internal static void HideMinimizeAndMaximizeButtons(this Window window)
+		{
+			IntPtr hwnd = new WindowInteropHelper(window).Handle;
+			var currentStyle = GetWindowLong(hwnd, GWL_STYLE);
+
+			SetWindowLong(hwnd, GWL_STYLE, (currentStyle & ~WS_MAXIMIZE_BOX & ~WS_MINIMIZE_BOX));
+		}
+	}
+}

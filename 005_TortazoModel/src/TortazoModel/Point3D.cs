@@ -1,0 +1,9 @@
+namespace TortazoModel
+{
+    public class Point3D
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace CadSelector;
+
+public partial class App : Application
+{
+}
