@@ -26,7 +26,7 @@ namespace BelleRio
             if (string.IsNullOrEmpty(Filename))
             {
                 var image = new Image();
-                image.Source = new BitmapImage(new Uri("kabel.png", UriKind.Relative));
+                image.Source = new BitmapImage(new Uri("pack://application:,,,/BelleRio;component/kabel.png", UriKind.Absolute));
             }
         }
 

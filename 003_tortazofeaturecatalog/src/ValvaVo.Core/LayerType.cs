@@ -6,6 +6,6 @@ namespace ValvaVo
     public class LayerType : Layer
     {
         [ForeignKey("ParentLayerGuid")]
-        public ICollection<Layer> Layers { get; set; }
+        public virtual ICollection<Layer> Layers { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using NetOffice.ExcelApi;
+using Application = NetOffice.ExcelApi.Application;
 using System;
 using System.Windows.Forms;
 using TortazoModel;

@@ -316,23 +316,23 @@ namespace GarsaTix
                     {
                         switch (insertionPointY)
                         {
-                            case FeatureTypeParametric.InsertionPointYEnum.Forward:
+                            case FeatureTypeParametric.InsertionPointYEnum.Front:
                                 offsetY = attributeY / 2;
                                 break;
 
-                            case FeatureTypeParametric.InsertionPointYEnum.Backward:
+                            case FeatureTypeParametric.InsertionPointYEnum.Back:
                                 offsetY = -attributeY / 2;
                                 break;
                         }
                     }
                     break;
 
-                case FeatureTypeParametric.InsertionPointYEnum.Backward:
+                case FeatureTypeParametric.InsertionPointYEnum.Back:
                     if (insertionPointY is not null)
                     {
                         switch (insertionPointY)
                         {
-                            case FeatureTypeParametric.InsertionPointYEnum.Forward:
+                            case FeatureTypeParametric.InsertionPointYEnum.Front:
                                 offsetY = attributeY;
                                 break;
 
@@ -343,7 +343,7 @@ namespace GarsaTix
                     }
                     break;
 
-                case FeatureTypeParametric.InsertionPointYEnum.Forward:
+                case FeatureTypeParametric.InsertionPointYEnum.Front:
                     if (insertionPointY is not null)
                     {
                         switch (insertionPointY)
@@ -352,7 +352,7 @@ namespace GarsaTix
                                 offsetY = -attributeY / 2;
                                 break;
 
-                            case FeatureTypeParametric.InsertionPointYEnum.Backward:
+                            case FeatureTypeParametric.InsertionPointYEnum.Back:
                                 offsetY = -attributeY;
                                 break;
                         }

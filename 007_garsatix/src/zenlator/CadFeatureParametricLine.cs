@@ -26,7 +26,7 @@ namespace GarsaTix
                 return;
 
             //insersionPointY has a fixed value MidY
-            featureParamViewModel.InsertionPointY = FeatureTypeParametric.InsertionPointYEnum.MidY;
+            featureParamViewModel.InsertionPointY = FeatureTypeParametric.InsertionPointYEnum.Center;
 
             var aps = new List<FeatureAttributeParam>();
             foreach (FeatureParamViewModel.AttributeParamViewModel fa in featureParamViewModel.Attributes.OfType<FeatureParamViewModel.AttributeParamViewModel>().ToList())
@@ -130,17 +130,17 @@ namespace GarsaTix
                             }
 
                             var insertionPointX = 0d;
-                            if (featureParamViewModel.InsertionPointX == FeatureTypeParametric.InsertionPointXEnum.MinX)
+                            if (featureParamViewModel.InsertionPointX == FeatureTypeParametric.InsertionPointXEnum.Left)
                                 insertionPointX = -featureParamViewModel.AttributeParamX.Value / 2;
-                            else if (featureParamViewModel.InsertionPointX == FeatureTypeParametric.InsertionPointXEnum.MaxX)
+                            else if (featureParamViewModel.InsertionPointX == FeatureTypeParametric.InsertionPointXEnum.Right)
                                 insertionPointX = featureParamViewModel.AttributeParamX.Value / 2;
 
                             var insertionPointY = -featureParamViewModel.AttributeParamY.Value;
 
                             var insertionPointZ = 0d;
-                            if (featureParamViewModel.InsertionPointZ == FeatureTypeParametric.InsertionPointZEnum.MinZ) 
+                            if (featureParamViewModel.InsertionPointZ == FeatureTypeParametric.InsertionPointZEnum.Bottom) 
                                 insertionPointZ = -featureParamViewModel.AttributeParamZ.Value / 2; 
-                            else if (featureParamViewModel.InsertionPointZ == FeatureTypeParametric.InsertionPointZEnum.MaxZ)
+                            else if (featureParamViewModel.InsertionPointZ == FeatureTypeParametric.InsertionPointZEnum.Top)
                                 insertionPointZ = featureParamViewModel.AttributeParamZ.Value /2 ;
 
                             var offsetCurves = path.GetOffsetCurves(insertionPointX);
@@ -281,8 +281,8 @@ namespace GarsaTix
 
                             if (innerPath.NumberOfVertices > 1)
                             {
-                                var offsetX = insertionPointX + CadFeatureParametric.OffsetX(featureParamViewModel, ftype, FeatureTypeParametric.InsertionPointXEnum.MidX);
-                                var offsetY = insertionPointZ + CadFeatureParametric.OffsetZ(featureParamViewModel, ftype, FeatureTypeParametric.InsertionPointZEnum.MidZ);
+                                var offsetX = insertionPointX + CadFeatureParametric.OffsetX(featureParamViewModel, ftype, FeatureTypeParametric.InsertionPointXEnum.Center);
+                                var offsetY = insertionPointZ + CadFeatureParametric.OffsetZ(featureParamViewModel, ftype, FeatureTypeParametric.InsertionPointZEnum.Center);
 
                                 foreach (ValvaVo.Polyline section in ftype.Sections)
                                 {
@@ -351,9 +351,9 @@ namespace GarsaTix
                                     if (ftype.FeatureTypeAttributeY != null && solid != null)
                                     {
                                         insertionPointZ = CadFeatureParametric.OffsetZ(featureParamViewModel, ftype,
-                                            FeatureTypeParametric.InsertionPointZEnum.MidZ);
+                                            FeatureTypeParametric.InsertionPointZEnum.Center);
                                         insertionPointX = CadFeatureParametric.OffsetX(featureParamViewModel, ftype,
-                                            FeatureTypeParametric.InsertionPointXEnum.MidX);
+                                            FeatureTypeParametric.InsertionPointXEnum.Center);
 
                                         var currentPos = 0.0;
                                         var hMove = ftype.ArrayGapFirst + (ftype.ArrayDistance / 2);

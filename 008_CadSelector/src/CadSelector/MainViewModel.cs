@@ -24,7 +24,7 @@ namespace CadSelector
         public List<AutoCadLt> AutoCadLts { get; set; }
         public List<AutoCad> AutoCads { get; set; }        
 
-        public bool IsValid => SelectedCad switch
+        public bool IsValid => (SelectedCadEnum)SelectedCad switch
         {
             SelectedCadEnum.AutoCAD => SelectedAutoCad is not null and { Support: true }, 
             SelectedCadEnum.AutoCadLt => SelectedAutoCadLt is not null and {Support: true}, 
@@ -33,7 +33,7 @@ namespace CadSelector
 
 
         [ObservableProperty, NotifyPropertyChangedFor(nameof(IsValid))]
-        private SelectedCadEnum _selectedCad;
+        private int _selectedCad;
 
         [ObservableProperty, NotifyPropertyChangedFor(nameof(IsValid))]
         private BricsCad _selectedBricsCad;
@@ -53,7 +53,7 @@ namespace CadSelector
                 return;
             }
 
-            switch (SelectedCad)
+            switch ((SelectedCadEnum)SelectedCad)
             {
                 case SelectedCadEnum.AutoCadLt:
                     if ( SelectedAutoCadLt is not null)

@@ -42,6 +42,7 @@ namespace BelleRio
                 _context.FeatureTypes.Create
                 <FeatureTypeParametric>();
             featureType.FeatureTypeGuid = Guid.NewGuid();
+            _context.FeatureTypes.Add(featureType);
 
             FeatureTypeParamViewModel vm = 
                 new(featureType, _context);
@@ -62,6 +63,10 @@ namespace BelleRio
                 FeatureTypes.Add(item);
                 CurrentFeatureType = item;
             }
+            else
+            {
+                _context.FeatureTypes.Remove(featureType);
+            }
         }
 
         public void AddFeatureTypeBlock(
@@ -72,6 +77,7 @@ namespace BelleRio
                 _context.FeatureTypes.Create
                 <FeatureTypeBlock>();
             featureType.FeatureTypeGuid = Guid.NewGuid();
+            _context.FeatureTypes.Add(featureType);
 
             FeatureTypeBlockViewModel vm =
                 new(featureType, _context);
@@ -87,6 +93,10 @@ namespace BelleRio
                 var item = new FeatureTypeViewModel(featureType);
                 FeatureTypes.Add(item);
                 CurrentFeatureType = item;
+            }
+            else
+            {
+                _context.FeatureTypes.Remove(featureType);
             }
         }
 

@@ -194,7 +194,7 @@ public class FeaturesViewModel : ObservableValidator
     {
         public Guid FeatureGuid { get; set; }
 
-        public FeatureViewModel(Feature feature)
+        public FeatureViewModel(ValvaVo.Feature feature)
         {
             if (feature is null)
             {

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using ValvaVo;
-using BelleRio.Layer;
 using Attribute = ValvaVo.Attribute;
 
 namespace BelleRio;
@@ -94,7 +93,14 @@ public class LayersViewModel : ObservableValidator
             return;
         }
 
-        parentLayerTypeViewModel?.Layers.Add(layerTypeViewModel);
+        if (parentLayerTypeViewModel is null)
+        {
+            Layers.Add(layerTypeViewModel);
+        }
+        else
+        {
+            parentLayerTypeViewModel.Layers.Add(layerTypeViewModel);
+        }
 
         _context.Layers.Add(newLayer);
         layerTypeViewModel.Save();

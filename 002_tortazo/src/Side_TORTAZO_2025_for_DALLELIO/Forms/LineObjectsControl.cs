@@ -2,7 +2,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Internal.PropertyInspector;
 using TORTAZO.Properties;
 using TortazoModel;
-using TortazoObjects = TortazoModel.TortazoModel.TortazoObjects;
+using TortazoObjects = TORTAZO.TortazoObjects;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -109,7 +109,7 @@ namespace TORTAZO
             if (objectIds != null && objectIds.Count > 0)
             {
                 var tortazoObjects = _tortazoModel.LineObjects
-                    .Where(l => objectIds.Contains(l.LineObjectId));
+                    .Where(l => objectIds.Contains(l.LineObjectId)).ToList();
                 
                 bindingSource.DataSource = tortazoObjects;
             }
@@ -263,87 +263,87 @@ namespace TORTAZO
 
             columnSettings.LineBlockName = colBlockName.HeaderText;
             columnSettings.LineBlockNameVisible = colBlockName.Visible;
-            columnSettings.LineBlockNameSeq = colBlockName.Index;
+            columnSettings.LineBlockNameSeq = colBlockName.DisplayIndex;
 
             columnSettings.LineFord = colFord.HeaderText;
             columnSettings.LineFordVisible = colFord.Visible;
-            columnSettings.LineFordSeq = colFord.Index;
+            columnSettings.LineFordSeq = colFord.DisplayIndex;
 
             columnSettings.LineKurs = colKurs.HeaderText;
             columnSettings.LineKursVisible = colKurs.Visible;
-            columnSettings.LineKursSeq = colKurs.Index;
+            columnSettings.LineKursSeq = colKurs.DisplayIndex;
 
             columnSettings.LineSikr = colSikr.HeaderText;
             columnSettings.LineSikrVisible = colSikr.Visible;
-            columnSettings.LineSikrSeq = colSikr.Index;
+            columnSettings.LineSikrSeq = colSikr.DisplayIndex;
 
             columnSettings.LineSikrType = colSikrType.HeaderText;
             columnSettings.LineSikrTypeVisible = colSikrType.Visible;
-            columnSettings.LineSikrTypeSeq = colSikrType.Index;
+            columnSettings.LineSikrTypeSeq = colSikrType.DisplayIndex;
 
             columnSettings.LineTyp = colTyp.HeaderText;
             columnSettings.LineTypVisible = colTyp.Visible;
-            columnSettings.LineTypSeq = colTyp.Index;
+            columnSettings.LineTypSeq = colTyp.DisplayIndex;
 
             columnSettings.LineSikrFaser = colSikrFaser.HeaderText;
             columnSettings.LineSikrFaserVisible = colSikrFaser.Visible;
-            columnSettings.LineSikrFaserSeq = colSikrFaser.Index;
+            columnSettings.LineSikrFaserSeq = colSikrFaser.DisplayIndex;
 
             columnSettings.LineSikrAmp = colSikrAmp.HeaderText;
             columnSettings.LineSikrAmpVisible = colSikrAmp.Visible;
-            columnSettings.LineSikrAmpSeq = colSikrAmp.Index;
+            columnSettings.LineSikrAmpSeq = colSikrAmp.DisplayIndex;
 
             columnSettings.LineKont = colKont.HeaderText;
             columnSettings.LineKontVisible = colKont.Visible;
-            columnSettings.LineKontSeq = colKont.Index;
+            columnSettings.LineKontSeq = colKont.DisplayIndex;
 
             columnSettings.LineKontType = colKontType.HeaderText;
             columnSettings.LineKontTypeVisible = colKontType.Visible;
-            columnSettings.LineKontTypeSeq = colKontType.Index;
+            columnSettings.LineKontTypeSeq = colKontType.DisplayIndex;
 
             columnSettings.LineTyp1 = colTyp1.HeaderText;
             columnSettings.LineTyp1Visible = colTyp1.Visible;
-            columnSettings.LineTyp1Seq = colTyp1.Index;
+            columnSettings.LineTyp1Seq = colTyp1.DisplayIndex;
 
             columnSettings.LineKontFaser = colKontFaser.HeaderText;
             columnSettings.LineKontFaserVisible = colKontFaser.Visible;
-            columnSettings.LineKontFaserSeq = colKontFaser.Index;
+            columnSettings.LineKontFaserSeq = colKontFaser.DisplayIndex;
 
             columnSettings.LineKontAmp = colKontAmp.HeaderText;
             columnSettings.LineKontAmpVisible = colKontAmp.Visible;
-            columnSettings.LineKontAmpSeq = colKontAmp.Index;
+            columnSettings.LineKontAmpSeq = colKontAmp.DisplayIndex;
 
             columnSettings.LineKabel = colKabel.HeaderText;
             columnSettings.LineKabelVisible = colKabel.Visible;
-            columnSettings.LineKabelSeq = colKabel.Index;
+            columnSettings.LineKabelSeq = colKabel.DisplayIndex;
 
             columnSettings.LineKabnr = colKabnr.HeaderText;
             columnSettings.LineKabnrVisible = colKabnr.Visible;
-            columnSettings.LineKabnrSeq = colKabnr.Index;
+            columnSettings.LineKabnrSeq = colKabnr.DisplayIndex;
 
             columnSettings.LineAdr1 = colAdr1.HeaderText;
             columnSettings.LineAdr1Visible = colAdr1.Visible;
-            columnSettings.LineAdr1Seq = colAdr1.Index;
+            columnSettings.LineAdr1Seq = colAdr1.DisplayIndex;
 
             columnSettings.LineLast = colLast.HeaderText;
             columnSettings.LineLastVisible = colLast.Visible;
-            columnSettings.LineLastSeq = colLast.Index;
+            columnSettings.LineLastSeq = colLast.DisplayIndex;
 
             columnSettings.LineMrk1 = colMrk1.HeaderText;
             columnSettings.LineMrk1Visible = colMrk1.Visible;
-            columnSettings.LineMrk1Seq = colMrk1.Index;
+            columnSettings.LineMrk1Seq = colMrk1.DisplayIndex;
 
             columnSettings.LineRklist = colRklist.HeaderText;
             columnSettings.LineRklistVisible = colRklist.Visible;
-            columnSettings.LineRklistSeq = colRklist.Index;
+            columnSettings.LineRklistSeq = colRklist.DisplayIndex;
 
             columnSettings.LineRklemme = colRklemme.HeaderText;
             columnSettings.LineRklemmeVisible = colRklemme.Visible;
-            columnSettings.LineRklemmeSeq = colRklemme.Index;
+            columnSettings.LineRklemmeSeq = colRklemme.DisplayIndex;
 
             columnSettings.LineForlegn = colForlegn.HeaderText;
             columnSettings.LineForlegnVisible = colForlegn.Visible;
-            columnSettings.LineForlegnSeq = colForlegn.Index;
+            columnSettings.LineForlegnSeq = colForlegn.DisplayIndex;
 
             columnSettings.Save();
         }

@@ -184,7 +184,7 @@ public partial class TortazoObjectsControl : UserControl
     {
         if (gridTortazoObjects.DataSource is not BindingSource source) return;
         if (objectIds is {Count: > 0})
-            source.DataSource = _tortazoModel.TortazoObjects.Where(e => objectIds.Contains(e.TortazoObjectId));
+            source.DataSource = _tortazoModel.TortazoObjects.Where(e => objectIds.Contains(e.TortazoObjectId)).ToList();
         else source.DataSource = _tortazoModel.TortazoObjects;
     }
 

@@ -360,7 +360,7 @@ namespace TORTAZO
                             continue;
                         }
 
-                        currentSelection.Add(blockReference.ObjectId.ToString());
+                        currentSelection.Add(blockReference.Handle.ToString());
                     }
 
                     _tortazoObjectsControl.ShowCurrentSelection(currentSelection);
@@ -392,7 +392,7 @@ namespace TORTAZO
                     {
                         if (transaction.GetObject(ids[0], OpenMode.ForRead) is BlockReference blockReferenceUno)
                         {
-                            var thisBlockReference = blockReferenceUno.ObjectId.ToString();
+                            var thisBlockReference = blockReferenceUno.Handle.ToString();
 
                             var tortazoObjectHitt = _tortazoModel.TortazoObjects.FirstOrDefault(tortazo => tortazo.TortazoObjectId == thisBlockReference);
                             if (tortazoObjectHitt != null)
@@ -490,7 +490,7 @@ namespace TORTAZO
 
                 if (e.Erased)
                 {
-                    var id = blockReference.ObjectId.ToString();
+                    var id = blockReference.Handle.ToString();
                     var tortazo = _tortazoModel.TortazoObjects.FirstOrDefault(tortazo => tortazo.TortazoObjectId == id);
                     if (tortazo != null)
                     {
@@ -542,7 +542,7 @@ namespace TORTAZO
                     return;
                 }
 
-                var id = blockReference.ObjectId.ToString();
+                var id = blockReference.Handle.ToString();
                 var tortazo = _tortazoModel.TortazoObjects.FirstOrDefault(tortazo => tortazo.TortazoObjectId == id);
                 if (tortazo != null)
                 {
@@ -644,7 +644,7 @@ namespace TORTAZO
             {
                 if (trans.GetObject(blockRefId, OpenMode.ForRead) is BlockReference blockRef)
                 {
-                    var id = blockRef.ObjectId.ToString();
+                    var id = blockRef.Handle.ToString();
                     
                     if (IsTortazoObject(trans, blockRef))
                     {
@@ -976,7 +976,7 @@ namespace TORTAZO
             var tortazoObject = new TortazoModel.TortazoObject
             {
                 TortazoBlockName = blockRef.Name,
-                TortazoObjectId = blockRef.ObjectId.ToString(),
+                TortazoObjectId = blockRef.Handle.ToString(),
                 TortazoIdPtr = blockRef.ObjectId.OldIdPtr,
                 ReadOnly = readOnly,
                 Position =
@@ -1023,7 +1023,7 @@ namespace TORTAZO
             var lineObject = new TortazoModel.LineObject
             {
                 LineBlockName = blockRef.Name,
-                LineObjectId = blockRef.ObjectId.ToString(),
+                LineObjectId = blockRef.Handle.ToString(),
                     TortazoIdPtr = blockRef.ObjectId.OldIdPtr,
                 ReadOnly = readOnly
             };

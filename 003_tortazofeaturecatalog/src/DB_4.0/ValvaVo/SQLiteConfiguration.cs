@@ -45,6 +45,8 @@ namespace ValvaVo
             var type = Type.GetType("System.Data.SQLite.EF6.SQLiteProviderServices, System.Data.SQLite.EF6") ?? Type.GetType("System.Data.SQLite.EF6.SQLiteProviderServices, System.Data.SQLite.EF6", true, true);
             var field = type.GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static);
             if (field != null) SetProviderServices("System.Data.SQLite", (DbProviderServices)field.GetValue(null));
+            if (field != null) SetProviderServices("System.Data.SQLite.EF6", (DbProviderServices)field.GetValue(null));
+            SetProviderFactoryResolver(SQLiteDbProviderFactoryResolver.Instance);
         }
     }
 

@@ -58,7 +58,7 @@ namespace TortazoLeader
 
 		private void Window_SourceInitialized(object sender, EventArgs e)
 		{
-			FunctionsAssemblyResolver.RedirectAssembly();
+			GarsaTix.FunctionsAssemblyResolver.RedirectAssembly();
 			this.HideMinimizeAndMaximizeButtons();
 			_context = new ModelContext();
 			_context.CableTypes.Load();

@@ -53,8 +53,8 @@ namespace TortazoExport
 
             if (customOptions.Url)
             {
-                record.Add("'" + tortazoObject.HyperlinkDescription + "'");
                 record.Add("'" + tortazoObject.HyperlinkAddress + "'");
+                record.Add("'" + tortazoObject.HyperlinkDescription + "'");
             }
 
             if (customOptions.Symbol)

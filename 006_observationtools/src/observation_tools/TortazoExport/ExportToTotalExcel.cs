@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using TortazoModel;
 using NetOffice.ExcelApi;
+using Application = NetOffice.ExcelApi.Application;
 
 namespace TortazoExport
 {

@@ -51,6 +51,12 @@ namespace GarsaTix
             MinimumSize = new Size(250, 150);
             AddVisual("TORTAZO Features", control);
         }
+
+        [CommandMethod("TORTAZOFeatures")]
+        public void ShowPalette()
+        {
+            Visible = true;
+        }
         
         [CommandMethod("TortazoLeader")]
         public void TortazoLeader()

@@ -8,6 +8,9 @@ using System;
 using ValvaVo;
 using System.Data.Entity;
 using Autodesk.AutoCAD.Geometry;
+using Polyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
+using Database = Autodesk.AutoCAD.DatabaseServices.Database;
+using Autodesk.AutoCAD.Runtime;
 
 namespace GarsaTix;
 
@@ -36,6 +39,12 @@ public class FeatureTypesPalette : PaletteSet
 
         // Add the FeatureTypesControl (This is the main right pane)
         AddVisual("TORTAZO Feature Types", featureTypesControl);
+    }
+
+    [CommandMethod("TORTAZOFeatureTypes")]
+    public void ShowPalette()
+    {
+        Visible = true;
     }
 
     private static ObjectIdCollection GetEntitiesOnLayer(string layerName)

@@ -103,7 +103,7 @@ namespace BelleRio
         public void BimLayerDelete()
         {
             if (CurrentBimLayerViewModel is null) return;
-            var bimLayer  = _context.BimLayers.FirstOrDefault(l => l.BimLayerGuid == CurrentBimLayerViewModel.BimLayerGuid);
+            var bimLayer  = _context.BimLayers.Find(CurrentBimLayerViewModel.BimLayerGuid);
             if (bimLayer is null) return;
             _context.BimLayers.Remove(bimLayer);
             BimLayers.Remove(CurrentBimLayerViewModel);
@@ -130,7 +130,7 @@ namespace BelleRio
         public void BimBlockDelete()
         {
             if (CurrentBimBlockViewModel is null) return;
-            var bimBlock  = _context.BimBlocks.FirstOrDefault(l => l.BimBlockGuid == CurrentBimBlockViewModel.BimBlockGuid);
+            var bimBlock  = _context.BimBlocks.Find(CurrentBimBlockViewModel.BimBlockGuid);
             if (bimBlock is null) return;
             _context.BimBlocks.Remove(bimBlock);
             BimBlocks.Remove(CurrentBimBlockViewModel);

@@ -11,6 +11,7 @@ using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
+using Polyline = Autodesk.AutoCAD.DatabaseServices.Polyline;
 
 using ValvaVo;
 
@@ -22,6 +23,13 @@ namespace GarsaTix {
 
         public CadLayer LayerTortazo3D { get; set; }
         public CadLayer LayerHelp { get; set; }
+
+        public Cad(Transaction tr, Database db) {
+            LayerTortazo3D = new CadLayer { Name = "TORTAZO3D", Color = 7, Description = "TORTAZO 3D-objekter" };
+            LayerHelp = new CadLayer { Name = "E894-", Color = 4, Description = "Hjelpelag elektroteknikk" };
+            CreateLayer(tr, db, LayerTortazo3D);
+            CreateLayer(tr, db, LayerHelp);
+        }
 
         public static void SetBlockAttributes(FeatureParamViewModel featureParamViewModel, BlockTableRecord blockTableRecord, Transaction tr, Database db) {
             // Oppsett av attributter

@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using TortazoModel;
+
+namespace TORTAZO
+{
+    /// <summary>
+    /// Oppsett av kolonnene i en tabell: tittel, synlighet og rekkefølge.
+    /// </summary>
+    public class SetupColumns : Form
+    {
+        private readonly SortableBindingList<Column> _columns;
+        private DataGridView grdColumns;
+        private DataGridViewTextBoxColumn colName;
+        private DataGridViewTextBoxColumn colTitle;
+        private DataGridViewCheckBoxColumn colVisible;
+        private DataGridViewTextBoxColumn colSeq;
+        private Button btnOK;
+        private Button btnCancel;
+
+        public SetupColumns(SortableBindingList<Column> columns)
+        {
+            _columns = columns;
+            InitializeComponent();
+            grdColumns.AutoGenerateColumns = false;
+            grdColumns.DataSource = new BindingSource { DataSource = _columns };
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            grdColumns.EndEdit();
+            var count = _columns.Count;
+            foreach (var column in _columns.Where(c => c.Seq != c.GridColumn.DisplayIndex && c.Seq >= 0 && c.Seq < count))
+            {
+                column.GridColumn.DisplayIndex = column.Seq;
+            }
+
+            foreach (var column in _columns)
+            {
+                column.Seq = column.GridColumn.DisplayIndex;
+                column.Apply();
+            }
+
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+
+        private void InitializeComponent()
+        {
+            grdColumns = new DataGridView();
+            colName = new DataGridViewTextBoxColumn();
+            colTitle = new DataGridViewTextBoxColumn();
+            colVisible = new DataGridViewCheckBoxColumn();
+            colSeq = new DataGridViewTextBoxColumn();
+            btnOK = new Button();
+            btnCancel = new Button();
+            SuspendLayout();
+
+            colName.DataPropertyName = "Name";
+            colName.HeaderText = "Felt";
+            colName.Name = "colName";
+            colName.ReadOnly = true;
+            colTitle.DataPropertyName = "Title";
+            colTitle.HeaderText = "Tittel";
+            colTitle.Name = "colTitle";
+            colVisible.DataPropertyName = "Visible";
+            colVisible.HeaderText = "Synlig";
+            colVisible.Name = "colVisible";
+            colSeq.DataPropertyName = "Seq";
+            colSeq.HeaderText = "Rekkefølge";
+            colSeq.Name = "colSeq";
+
+            grdColumns.AllowUserToAddRows = false;
+            grdColumns.AllowUserToDeleteRows = false;
+            grdColumns.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            grdColumns.Columns.AddRange(colName, colTitle, colVisible, colSeq);
+            grdColumns.Location = new System.Drawing.Point(12, 12);
+            grdColumns.Name = "grdColumns";
+            grdColumns.RowHeadersVisible = false;
+            grdColumns.Size = new System.Drawing.Size(440, 380);
+
+            btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnOK.Location = new System.Drawing.Point(296, 402);
+            btnOK.Name = "btnOK";
+            btnOK.Size = new System.Drawing.Size(75, 23);
+            btnOK.Text = "OK";
+            btnOK.Click += btnOK_Click;
+
+            btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnCancel.Location = new System.Drawing.Point(377, 402);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Size = new System.Drawing.Size(75, 23);
+            btnCancel.Text = "Avbryt";
+            btnCancel.Click += btnCancel_Click;
+
+            AcceptButton = btnOK;
+            CancelButton = btnCancel;
+            ClientSize = new System.Drawing.Size(464, 437);
+            Controls.Add(grdColumns);
+            Controls.Add(btnOK);
+            Controls.Add(btnCancel);
+            MinimizeBox = false;
+            MaximizeBox = false;
+            Name = "SetupColumns";
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            Text = "TORTAZO - Kolonneoppsett";
+            ResumeLayout(false);
+        }
+    }
+}
