@@ -134,7 +134,9 @@ namespace Autodesk.AutoCAD.EditorInput
                     return new PromptEntityResult(PromptStatus.None, ObjectId.Null, Point3d.Origin);
                 }
 
-                var entity = FindEntity(line);
+                // "handle" or "handle x,y[,z]": the object and where it was picked
+                var pick = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                var entity = FindEntity(pick[0]);
                 if (entity == null)
                 {
                     WriteMessage("\nIngen objekter funnet.");
@@ -147,7 +149,8 @@ namespace Autodesk.AutoCAD.EditorInput
                     continue;
                 }
 
-                var position = entity is BlockReference blockReference ? blockReference.Position : Point3d.Origin;
+                var position = pick.Length > 1 && TryParsePoint(pick[1], out var picked) ? picked
+                    : entity is BlockReference blockReference ? blockReference.Position : Point3d.Origin;
                 return new PromptEntityResult(PromptStatus.OK, entity.ObjectId, position);
             }
         }
