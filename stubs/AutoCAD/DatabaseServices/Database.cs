@@ -63,7 +63,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId GetObjectId(bool createIfNotFound, Handle objHandle, int identifier)
         {
-            if (_handles.TryGetValue(objHandle.Value, out var id))
+            if (TryGetObjectId(objHandle, out var id))
             {
                 return id;
             }

@@ -64,52 +64,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private ObjectId _regAppTableId;
         private ObjectId _clayer;
 
-        public ObjectId LayerTableId
+        public ObjectId LayerTableId => Table<LayerTable, LayerTableRecord>(ref _layerTableId, "0");
+
+        public ObjectId TextStyleTableId => Table<TextStyleTable, TextStyleTableRecord>(ref _textStyleTableId, "Standard");
+
+        public ObjectId RegAppTableId => Table<RegAppTable, RegAppTableRecord>(ref _regAppTableId, "ACAD");
+
+        /// <summary>A table made on first use, holding its one standard record.</summary>
+        private ObjectId Table<TTable, TRecord>(ref ObjectId tableId, string firstRecordName)
+            where TTable : SymbolTable, new()
+            where TRecord : SymbolTableRecord, new()
         {
-            get
+            if (tableId.IsNull)
             {
-                if (_layerTableId.IsNull)
-                {
-                    var table = new LayerTable();
-                    AddObject(table, ObjectId.Null);
-                    _layerTableId = table.ObjectId;
-                    table.Add(new LayerTableRecord { Name = "0" });
-                }
-
-                return _layerTableId;
+                var table = new TTable();
+                AddObject(table, ObjectId.Null);
+                tableId = table.ObjectId;
+                table.Add(new TRecord { Name = firstRecordName });
             }
-        }
 
-        public ObjectId TextStyleTableId
-        {
-            get
-            {
-                if (_textStyleTableId.IsNull)
-                {
-                    var table = new TextStyleTable();
-                    AddObject(table, ObjectId.Null);
-                    _textStyleTableId = table.ObjectId;
-                    table.Add(new TextStyleTableRecord { Name = "Standard" });
-                }
-
-                return _textStyleTableId;
-            }
-        }
-
-        public ObjectId RegAppTableId
-        {
-            get
-            {
-                if (_regAppTableId.IsNull)
-                {
-                    var table = new RegAppTable();
-                    AddObject(table, ObjectId.Null);
-                    _regAppTableId = table.ObjectId;
-                    table.Add(new RegAppTableRecord { Name = "ACAD" });
-                }
-
-                return _regAppTableId;
-            }
+            return tableId;
         }
 
         /// <summary>The current layer: new entities are put on it.</summary>

@@ -26,12 +26,7 @@ namespace GarsaTix
         public FeaturesPalette() : base("TORTAZO Features", "TortazoFeatures", new Guid("554DE732-36B3-4849-97E9-5B3C04759AB8"))
         {
             FunctionsAssemblyResolver.RedirectAssembly();
-            _context = new ModelContext();
-            _context.Layers.Load();
-            _context.AttributeTypes.Load();
-            _context.Attributes.Load();
-            _context.FeatureTypes.Load();
-            _context.Features.Load();
+            _context = CatalogCommands.OpenContext();
 
             // ViewModel
             var featuresViewModel = new FeaturesViewModel(_context);

@@ -20,12 +20,7 @@ public class FeatureTypesPalette : PaletteSet
         base("TORTAZO Feature Types", "TortazoFeatureTypes",
              System.Guid.Parse("{ECA0F589-23DC-46B6-9B46-E368E2E2AC3A}"))
     {
-        var ctx = new ModelContext();
-        ctx.Layers.Load();
-        ctx.AttributeTypes.Load();
-        ctx.Attributes.Load();
-        ctx.FeatureTypes.Load();
-        ctx.Features.Load();
+        var ctx = CatalogCommands.OpenContext();
 
         var vm = new FeatureTypesViewModel(ctx);
         vm.ExportFeatureTypeParamVm += Vm_ExportFeatureTypeParamVm;
