@@ -70,6 +70,9 @@ namespace BelleRio.Tests
                 vm.CurrentBimLayerViewModel.ClassificationName = "";
                 Assert.True(vm.Val());
                 vm.BimLayerDeleteCommand.Execute(null);
+                vm.BimBlocks.Single().BlockName = "";
+                Assert.True(vm.Val());
+                vm.BimBlocks.Single().BlockName = "STIKK";
                 vm.Save();
             }
 

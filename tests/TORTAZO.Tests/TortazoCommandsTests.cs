@@ -59,8 +59,10 @@ namespace TORTAZO.Tests
 
             Cad.Run("ATTEDIT " + _h[0], "Rom", "Lager");
             Assert.Equal("Lager,Gang", Rooms());
-            Cad.Run(Cad.Insert("STIKK", "50,20", Cad.TortazoTags, "NS_Kode=433.2", "Produkt_Navn=Stikk", "Rom=Bad").ToArray());
+            Cad.Run(Cad.Insert("STIKK", "50,20", Cad.TortazoTags, "NS_Kode=433.2", "Produkt_Navn=Stikk", "Id-Nummer=S3", "Rom=Bad", "El_Nummer=E-3", "Pris=99").ToArray());
             Assert.Equal("Lager,Gang,Bad", Rooms());
+            var added = (TortazoObject)grid.Rows[2].DataBoundItem;
+            Assert.Equal(new[] { "433.2", "Stikk", "S3", "Bad", "E-3", "99" }, new[] { added.NsKode, added.ProduktNavn, added.IdNummer, added.Rom, added.ElNummer, added.Pris });
             Cad.Run("ERASE " + _h[1]);
             Assert.Equal("Lager,Bad", Rooms());
             Cad.Run("SELECT " + _h[0] + " " + _h[2]);
@@ -70,13 +72,18 @@ namespace TORTAZO.Tests
         }
 
         [Fact]
-        public void TortazoTabell_setup_renames_and_hides_columns_and_keeps_them()
+        public void TortazoTabell_setup_renames_hides_and_orders_columns_and_keeps_them_but_not_when_cancelled()
         {
             Cad.Run("TortazoTabell", "UICLICK PaletteSet btnSetup",
                 "UICELL SetupColumns grdColumns 0 colTitle Blokk",
                 "UICELL SetupColumns grdColumns 1 colVisible False",
-                "UICLICK SetupColumns btnOK");
+                "UICELL SetupColumns grdColumns 6 colSeq 0",
+                "UICLICK SetupColumns btnOK",
+                "UICLICK PaletteSet btnSetup", "UICELL SetupColumns grdColumns 0 colTitle Feil", "UICLICK SetupColumns btnCancel");
+            var output = Cad.Run("UICLICK PaletteSet btnSetup", "UIGRID SetupColumns grdColumns", "UICLICK SetupColumns btnOK");
 
+            // Rom (row 6) first, the others behind it in their old order.
+            Assert.Equal(new[] { 1, 2, 9, 3, 4, 5, 0, 7, 6, 8, 10, 11, 12, 13, 14, 15, 16 }, Cad.Grid(output).Skip(1).Select(r => int.Parse(r.Split('|').Last())));
             var grid = (DataGridView)PaletteControl("gridTortazoObjects");
             Assert.Equal("Blokk", grid.Columns["colTortazoBlockName"].HeaderText);
             Assert.False(grid.Columns["colKapittel"].Visible);
@@ -89,13 +96,17 @@ namespace TORTAZO.Tests
         {
             Cad.Run("TortazoTabell", "UITAB PaletteSet Enlinje", "UICELLCLICK PaletteSet gridLineObjects 0 colKont",
                 "UICELL KontForm grdKontType 2 0", "UICELL KontForm grdSikrAmp 4 0", "UICLICK KontForm btnOK");
+            var kont = Cad.Attribute(_h[2], "Kont");
+            Cad.Run("UICELLCLICK PaletteSet gridLineObjects 0 colKabel");
 
             var row = (LineObject)((DataGridView)PaletteControl("gridLineObjects")).Rows[0].DataBoundItem;
             Assert.Equal(LineObjectMatrix.KontTypeVernValues()[2].Id, row.KontTypeVernId);
             Assert.Equal(LineObjectMatrix.SikrAmpValues()[4].Id, row.SikrAmpId);
             Assert.NotEqual("B16", row.Sikr);
             Assert.Equal(row.Sikr, Cad.Attribute(_h[2], "Sikr"));
-            Assert.Equal(row.Kont, Cad.Attribute(_h[2], "Kont"));
+            Assert.NotEmpty(kont);
+            Assert.Equal(kont, row.Kont);
+            Assert.Equal(kont, Cad.Attribute(_h[2], "Kont"));
             Assert.Equal(row.Typ1, Cad.Attribute(_h[2], "Typ1"));
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TortazoModel;
@@ -11,6 +12,7 @@ namespace TORTAZO
     public class SetupColumns : Form
     {
         private readonly SortableBindingList<Column> _columns;
+        private readonly List<(string Title, bool Visible, int Seq)> _original;
         private DataGridView grdColumns;
         private DataGridViewTextBoxColumn colName;
         private DataGridViewTextBoxColumn colTitle;
@@ -22,6 +24,7 @@ namespace TORTAZO
         public SetupColumns(SortableBindingList<Column> columns)
         {
             _columns = columns;
+            _original = columns.Select(c => (c.Title, c.Visible, c.Seq)).ToList();
             InitializeComponent();
             grdColumns.AutoGenerateColumns = false;
             grdColumns.DataSource = new BindingSource { DataSource = _columns };
@@ -30,15 +33,20 @@ namespace TORTAZO
         private void btnOK_Click(object sender, EventArgs e)
         {
             grdColumns.EndEdit();
-            var count = _columns.Count;
-            foreach (var column in _columns.Where(c => c.Seq != c.GridColumn.DisplayIndex && c.Seq >= 0 && c.Seq < count))
+            // En endret rekkefølge går foran en uendret med samme verdi.
+            var ordered = Enumerable.Range(0, _columns.Count)
+                .OrderBy(i => _columns[i].Seq)
+                .ThenBy(i => _columns[i].Seq == _original[i].Seq)
+                .ThenBy(i => _original[i].Seq)
+                .Select(i => _columns[i])
+                .ToList();
+            for (var i = 0; i < ordered.Count; i++)
             {
-                column.GridColumn.DisplayIndex = column.Seq;
+                ordered[i].Seq = i;
             }
 
             foreach (var column in _columns)
             {
-                column.Seq = column.GridColumn.DisplayIndex;
                 column.Apply();
             }
 
@@ -50,6 +58,19 @@ namespace TORTAZO
         {
             DialogResult = DialogResult.Cancel;
             Close();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK)
+            {
+                for (var i = 0; i < _columns.Count; i++)
+                {
+                    (_columns[i].Title, _columns[i].Visible, _columns[i].Seq) = _original[i];
+                }
+            }
+
+            base.OnFormClosed(e);
         }
 
         private void InitializeComponent()

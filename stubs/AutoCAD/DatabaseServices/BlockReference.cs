@@ -53,8 +53,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId AppendAttribute(AttributeReference attribute)
         {
-            _owner.Database.AddObject(attribute, _owner.ObjectId);
-            _ids.Add(attribute.ObjectId);
+            _owner.Database.AddObject(attribute, _owner.ObjectId, _ids.Add);
             return attribute.ObjectId;
         }
 

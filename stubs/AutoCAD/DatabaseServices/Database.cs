@@ -71,7 +71,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             throw new ArgumentException("eUnknownHandle");
         }
 
-        internal void AddObject(DBObject dbObject, ObjectId ownerId)
+        internal void AddObject(DBObject dbObject, ObjectId ownerId, Action<ObjectId> added = null)
         {
             dbObject.Register(this, ownerId, _nextHandle++);
             _handles.Add(dbObject.Handle.Value, dbObject.ObjectId);
@@ -84,6 +84,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 dbObject.IsNewObject = false;
                 dbObject.IsWriteEnabled = false;
             }
+            added?.Invoke(dbObject.ObjectId);
             ObjectAppended?.Invoke(this, new ObjectEventArgs(dbObject));
         }
 

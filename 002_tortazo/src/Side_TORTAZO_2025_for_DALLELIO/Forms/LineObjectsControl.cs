@@ -368,6 +368,7 @@ namespace TORTAZO
             {
                 TortazoObjects.UpdateLineObject(lineObject);
             }
+            gridLineObjects.RefreshEdit();
             gridLineObjects.Refresh();
         }
 

@@ -51,8 +51,8 @@ namespace TortazoLeader
 				}
 			}
 			key.SetValue("TORTAZO_L_PRODUCTNAME", vm.CurrentCable.ProductName);
-			key.SetValue("TORTAZO_L_NS_CODE", vm.CurrentCable.NsCode);
-			key.SetValue("TORTAZO_L_EL_NO", vm.CurrentCable.ElNo);
+			key.SetValue("TORTAZO_L_NS_CODE", vm.CurrentCable.NsCode ?? string.Empty);
+			key.SetValue("TORTAZO_L_EL_NO", vm.CurrentCable.ElNo ?? string.Empty);
 			this.Close();
 		}
 

@@ -49,7 +49,7 @@ namespace BelleRio
 
         public bool Val()
         {
-            return BimLayers.Any(l => l.HasErrors) || HasErrors;
+            return BimLayers.Any(l => l.HasErrors) || BimBlocks.Any(b => b.HasErrors) || HasErrors;
         }
 
         public void Save()
