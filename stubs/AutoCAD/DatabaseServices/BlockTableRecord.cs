@@ -33,8 +33,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 throw new InvalidOperationException("eNoDatabase");
             }
 
-            Database.AddObject(entity, ObjectId);
-            _entities.Add(entity.ObjectId);
+            Database.AddObject(entity, ObjectId, _entities.Add);
             if (entity is BlockReference blockReference && blockReference.BlockTableRecord.Target is BlockTableRecord definition)
             {
                 definition.References.Add(entity.ObjectId);

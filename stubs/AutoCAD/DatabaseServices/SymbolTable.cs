@@ -36,8 +36,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 throw new ArgumentException("eDuplicateRecordName");
             }
 
-            Database.AddObject(value, ObjectId);
-            _records.Add(value.ObjectId);
+            Database.AddObject(value, ObjectId, _records.Add);
             return value.ObjectId;
         }
 
