@@ -59,13 +59,21 @@ namespace ValvaVo.Tests
         }
 
         [Fact]
-        public void FeatureBlockRotatesUnlessTheJSonSaysOtherwise()
+        public void FeatureBlockRotatesUnlessTheJSonSaysOtherwise_AndAValueSetBeforeAnyReadIsKept()
         {
             var block = new FeatureBlock { InheritanceJSonValue = "{\"BlockName\":\"STIKK\"}" };
             Assert.True(block.Rotate);
             Assert.Equal("STIKK", block.BlockName);
 
             Assert.False(new FeatureBlock { InheritanceJSonValue = "{\"BlockName\":\"STIKK\",\"Rotate\":false}" }.Rotate);
+
+            var edited = new FeatureBlock { InheritanceJSonValue = "{\"BlockName\":\"STIKK\",\"Rotate\":false}", BlockName = "STIKK2" };
+            Assert.Equal("{\"BlockName\":\"STIKK2\",\"Rotate\":false}", edited.InheritanceJSonValue);
+            var feature = new FeatureParametric { InsertionPointX = FeatureTypeParametric.InsertionPointXEnum.Right };
+            Assert.Equal(FeatureTypeParametric.InsertionPointXEnum.Right, new FeatureParametric { InheritanceJSonValue = feature.InheritanceJSonValue }.InsertionPointX);
+            var type = new FeatureTypeParametric { InheritanceJSonValue = "{\"ArrayGap\":25.0}", ArrayDistance = 600 };
+            var read = new FeatureTypeParametric { InheritanceJSonValue = type.InheritanceJSonValue };
+            Assert.Equal(new[] { 600, 25.0 }, new[] { read.ArrayDistance, read.ArrayGap });
         }
     }
 }

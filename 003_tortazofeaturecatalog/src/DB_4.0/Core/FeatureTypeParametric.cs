@@ -87,6 +87,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointX = value;
             }
         }
@@ -101,6 +102,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointY = value;
             }
         }
@@ -115,6 +117,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointZ = value;
             }
         }
@@ -132,6 +135,7 @@ namespace ValvaVo
 
             set
             {
+                LoadJSon();
                 _featureTypeAttributeX = value;
             }
         }
@@ -147,6 +151,7 @@ namespace ValvaVo
 
             set
             {
+                LoadJSon();
                 _featureTypeAttributeY = value;
             }
         }
@@ -162,6 +167,7 @@ namespace ValvaVo
 
             set
             {
+                LoadJSon();
                 _featureTypeAttributeZ = value;
             }
         }
@@ -178,6 +184,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _points = value;
             }
         }
@@ -192,6 +199,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _surfaces = value;
             }
         }
@@ -206,6 +214,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _polylines = value;
             }
         }
@@ -220,6 +229,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _arrayPolylines = value;
             }
         }
@@ -234,6 +244,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _arraySurfaces = value;
             }
         }
@@ -248,6 +259,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _arrayGapFirst = value;
             }
         }
@@ -262,6 +274,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _arrayDistance = value;
             }
         }
@@ -276,6 +289,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _arrayGap = value;
             }
         }
@@ -315,6 +329,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _sectionRadiusInner = value;
             }
         }

@@ -28,6 +28,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _blockName = value;
             }
         }
@@ -42,6 +43,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _rotate = value;
             }
         }

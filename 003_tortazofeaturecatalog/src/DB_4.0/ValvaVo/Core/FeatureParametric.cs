@@ -48,6 +48,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointX = value;
             }
         }
@@ -62,6 +63,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointY = value;
             }
         }
@@ -76,6 +78,7 @@ namespace ValvaVo
             }
             set
             {
+                LoadJSon();
                 _insertionPointZ = value;
             }
         }
