@@ -43,6 +43,7 @@ namespace GarsaTix.Tests
                 Assert.Equal("Stikkontakt 2-veis", values["PRODUKT_NAVN"]);
                 Assert.Equal("-", values["TALL"]);
             });
+            Assert.Equal((short)1, Application.GetSystemVariable("ATTREQ"));
         }
 
         [Fact]
@@ -121,6 +122,15 @@ namespace GarsaTix.Tests
             var xdata = path.GetXDataForApplication(Cad.APP_NAME).AsArray();
             Assert.Equal(blockRef.Handle.ToString(), xdata[1].Value.ToString());
             Assert.Equal(feature.FeatureGuid.ToString("N"), xdata[2].Value);
+            Assert.All(xdata.Skip(3), v => Assert.IsType<short>(v.Value));
+
+            // a type without a height attribute can't be placed at its bottom: the user is told, and keeps the coordinate system
+            var flat = Catalogue.Channel(200, 100, 50);
+            ((FeatureTypeParametric)flat.FeatureType).FeatureTypeAttributeZ = null;
+            flat.InsertionPointZ = FeatureTypeParametric.InsertionPointZEnum.Bottom;
+            CadFeatureParametricLine.CreateParamLine(flat, new FeatureParamViewModel(flat, new ModelContext()), Add(Polyline(100, 100, 1000, 500)), ObjectId.Null, flat.Layer);
+            Assert.Equal(Matrix3d.Identity, Application.DocumentManager.MdiActiveDocument.Editor.CurrentUserCoordinateSystem);
+            Assert.Contains("Error: System.NullReferenceException", Output.ToString());
         }
 
         [Fact]

@@ -192,91 +192,96 @@ namespace GarsaTix
                 }
                 acaddocman.SetSystemVariable("ATTREQ", 0);
                 ObjectId brefId;
-                do
+                try
                 {
-                    if (featureBlock.Rotate)
+                    do
                     {
-                        ed.Command("-INSERT", featureBlock.BlockName, @"\", 1, 1, @"\");
-
-                    }
-                    else
-                    {
-
-                        ed.Command("-INSERT", featureBlock.BlockName, @"\", 1, 1, "");
-                    }
-                    brefId = Utils.EntLast();
-
-                    using (Transaction trans = db.TransactionManager.StartTransaction())
-                    {
-
-                        try
+                        if (featureBlock.Rotate)
                         {
-                            // update field if dynamic block does't update it internaly
-                            BlockReference? bref = trans.GetObject(brefId, OpenMode.ForRead) as BlockReference;
-                            foreach (ObjectId attId in bref.AttributeCollection)
+                            ed.Command("-INSERT", featureBlock.BlockName, @"\", 1, 1, @"\");
+
+                        }
+                        else
+                        {
+
+                            ed.Command("-INSERT", featureBlock.BlockName, @"\", 1, 1, "");
+                        }
+                        brefId = Utils.EntLast();
+
+                        using (Transaction trans = db.TransactionManager.StartTransaction())
+                        {
+
+                            try
                             {
-                                AttributeReference? attRef = trans.GetObject(attId, OpenMode.ForRead) as AttributeReference;
-                                if (attRef.Tag.Equals("TALL", System.StringComparison.InvariantCultureIgnoreCase))
+                                // update field if dynamic block does't update it internaly
+                                BlockReference? bref = trans.GetObject(brefId, OpenMode.ForRead) as BlockReference;
+                                foreach (ObjectId attId in bref.AttributeCollection)
                                 {
-                                    if (attRef.Rotation != 0)
+                                    AttributeReference? attRef = trans.GetObject(attId, OpenMode.ForRead) as AttributeReference;
+                                    if (attRef.Tag.Equals("TALL", System.StringComparison.InvariantCultureIgnoreCase))
                                     {
-                                        attRef.UpgradeOpen();
-                                        Vector3d currUInPlan = ed.CurrentUserCoordinateSystem.CoordinateSystem3d.Xaxis;
-                                        double rad = Vector3d.XAxis.GetAngleTo(currUInPlan);
-                                        attRef.Rotation = rad;
-                                    }
-                                }
-                                else if (attRef.Tag.Equals("NS_KODE", System.StringComparison.InvariantCultureIgnoreCase))
-                                {
-                                    FeatureAttribute? nsKode = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("NS_KODE"));
-                                    if (nsKode != null)
-                                    {
-                                        if (attRef.TextString != nsKode.ValueAsString)
+                                        if (attRef.Rotation != 0)
                                         {
                                             attRef.UpgradeOpen();
-                                            attRef.TextString = nsKode.ValueAsString;
+                                            Vector3d currUInPlan = ed.CurrentUserCoordinateSystem.CoordinateSystem3d.Xaxis;
+                                            double rad = Vector3d.XAxis.GetAngleTo(currUInPlan);
+                                            attRef.Rotation = rad;
                                         }
                                     }
-                                }
-                                else if (attRef.Tag.Equals("EL_NUMMER", System.StringComparison.InvariantCultureIgnoreCase))
-                                {
-                                    FeatureAttribute? elNr = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("EL_NUMMER"));
-                                    if (elNr != null)
+                                    else if (attRef.Tag.Equals("NS_KODE", System.StringComparison.InvariantCultureIgnoreCase))
                                     {
-                                        if (attRef.TextString != (elNr.ValueAsString ?? ""))
+                                        FeatureAttribute? nsKode = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("NS_KODE"));
+                                        if (nsKode != null)
                                         {
-                                            attRef.UpgradeOpen();
-                                            attRef.TextString = elNr.ValueAsString;
+                                            if (attRef.TextString != nsKode.ValueAsString)
+                                            {
+                                                attRef.UpgradeOpen();
+                                                attRef.TextString = nsKode.ValueAsString;
+                                            }
                                         }
                                     }
-                                }
-                                else if (attRef.Tag.Equals("PRODUKT_NAVN", System.StringComparison.InvariantCultureIgnoreCase))
-                                {
-                                    FeatureAttribute? prodNavn = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("PRODUKT_NAVN"));
-                                    if (prodNavn != null)
+                                    else if (attRef.Tag.Equals("EL_NUMMER", System.StringComparison.InvariantCultureIgnoreCase))
                                     {
-                                        if (attRef.TextString != (prodNavn.ValueAsString ?? ""))
+                                        FeatureAttribute? elNr = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("EL_NUMMER"));
+                                        if (elNr != null)
                                         {
-                                            attRef.UpgradeOpen();
-                                            attRef.TextString = prodNavn.ValueAsString;
+                                            if (attRef.TextString != (elNr.ValueAsString ?? ""))
+                                            {
+                                                attRef.UpgradeOpen();
+                                                attRef.TextString = elNr.ValueAsString;
+                                            }
+                                        }
+                                    }
+                                    else if (attRef.Tag.Equals("PRODUKT_NAVN", System.StringComparison.InvariantCultureIgnoreCase))
+                                    {
+                                        FeatureAttribute? prodNavn = featureBlock.Attributes.FirstOrDefault(a => a.AttributeType.ShortName.Equals("PRODUKT_NAVN"));
+                                        if (prodNavn != null)
+                                        {
+                                            if (attRef.TextString != (prodNavn.ValueAsString ?? ""))
+                                            {
+                                                attRef.UpgradeOpen();
+                                                attRef.TextString = prodNavn.ValueAsString;
+                                            }
                                         }
                                     }
                                 }
                             }
+                            catch (System.Exception ex)
+                            {
+                                ed.WriteMessage("\nError: " + ex);
+                                brefId = ObjectId.Null;
+                            }
+                            trans.Commit();
                         }
-                        catch (System.Exception ex)
-                        {
-                            ed.WriteMessage("\nError: " + ex);
-                            brefId = ObjectId.Null;
-                        }
-                        trans.Commit();
-                    }
 
-                } while (brefId.IsNull == false);
-
-                if (sysvarOrgvalue != 0)
+                    } while (brefId.IsNull == false);
+                }
+                finally
                 {
-                    acaddocman.SetSystemVariable("ATTREQ", sysvarOrgvalue);
+                    if (sysvarOrgvalue != 0)
+                    {
+                        acaddocman.SetSystemVariable("ATTREQ", sysvarOrgvalue);
+                    }
                 }
             }
             catch (System.Exception ex)

@@ -226,8 +226,9 @@ namespace GarsaTix
                         }
                         acTrans.Commit();
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        doc.Editor.WriteMessage("\nError: " + ex);
                     }
                 }
             }

@@ -42,6 +42,7 @@ namespace GarsaTix
             {
                 using (var tr = db.TransactionManager.StartTransaction())
                 {
+                    var currentCs = ed.CurrentUserCoordinateSystem;
                     try
                     {
                         if (!(tr.GetObject(pathObjectId, OpenMode.ForRead) is Curve curve) || !(curve is Polyline path))
@@ -58,7 +59,6 @@ namespace GarsaTix
                             path.Layer = cad.LayerHelp.Name;
                         }
 
-                        var currentCs = ed.CurrentUserCoordinateSystem;
                         ed.CurrentUserCoordinateSystem = Cad.GetPolylineCoordSystem(path);
 
                         ObjectId blockId = ObjectId.Null;
@@ -466,8 +466,10 @@ namespace GarsaTix
 
                         tr.Commit();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ed.CurrentUserCoordinateSystem = currentCs;
+                        ed.WriteMessage("\nError: " + ex);
                     }
                 }
             }

@@ -340,9 +340,9 @@ namespace GarsaTix {
                 rb.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, APP_NAME));
                 rb.Add(new TypedValue((int)DxfCode.ExtendedDataHandle, blockObjectId.Handle));
                 rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, featureParamViewModel.FeatureGuid.ToString("N")));
-                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (int)featureParamViewModel.InsertionPointX));
-                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (int)featureParamViewModel.InsertionPointY));
-                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (int)featureParamViewModel.InsertionPointZ));
+                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (short)featureParamViewModel.InsertionPointX));
+                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (short)featureParamViewModel.InsertionPointY));
+                rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (short)featureParamViewModel.InsertionPointZ));
 
                 // Append the extended data to each object in the sel
                 if (tr.GetObject(curve.ObjectId, OpenMode.ForWrite) is Entity entity) {
