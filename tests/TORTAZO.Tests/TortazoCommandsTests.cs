@@ -69,6 +69,12 @@ namespace TORTAZO.Tests
             Assert.Equal("Lager", Rooms());
             Cad.Run("SELECT", string.Empty, "UICLICK PaletteSet btnAll");
             Assert.Equal("Lager,Bad", Rooms());
+
+            // another drawing made current: the palette lists that drawing and follows it
+            Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.Add("acad.dwt");
+            Assert.Equal(string.Empty, Rooms());
+            Cad.Run(Cad.BlockDef("STIKK", Cad.TortazoTags).Concat(Cad.Insert("STIKK", "0,0", Cad.TortazoTags, "NS_Kode=433.2", "Produkt_Navn=Stikk", "Rom=Loft")).ToArray());
+            Assert.Equal("Loft", Rooms());
         }
 
         [Fact]
@@ -89,6 +95,12 @@ namespace TORTAZO.Tests
             Assert.False(grid.Columns["colKapittel"].Visible);
             Assert.Equal("Blokk", Settings.Default.TortazoTortazoBlockName);
             Assert.False(Settings.Default.TortazoKapittelVisible);
+
+            // sorted by a column, then cancelled: every column keeps its own title, visibility and order
+            Cad.Run("UICLICK PaletteSet btnSetup", "UISORT SetupColumns grdColumns colName", "UICLICK SetupColumns btnCancel",
+                "UICLICK PaletteSet btnSetup", "UICLICK SetupColumns btnOK");
+            Assert.Equal("Blokk", grid.Columns["colTortazoBlockName"].HeaderText);
+            Assert.False(grid.Columns["colKapittel"].Visible);
         }
 
         [Fact]
@@ -122,6 +134,11 @@ namespace TORTAZO.Tests
             Assert.Equal("E-008", Cad.Attribute(_h[0], "El_Nummer"));
             Assert.Contains("Dette er ikke et TORTAZO object!", output);
             Assert.Equal(9, Settings.Default.Sequence_StartNo);
+
+            // the field chosen is kept even when no block is picked
+            Cad.Run("TortazoNum", "UICOMBO SequenceForm cmbTORTAZO Rom", "UICLICK SequenceForm btnOK", string.Empty);
+            Settings.Default.Reload();
+            Assert.Equal("Rom", Settings.Default.Sequence_TortazoField);
         }
 
         [Fact]

@@ -45,14 +45,14 @@ namespace TORTAZO
                 TORTAZO.Properties.Settings.Default.Sequence_Sufix = this.txtSufix.Text;
                 TORTAZO.Properties.Settings.Default.Sequence_EnLinje = this.chkEnlinje.Checked;
 
-                TORTAZO.Properties.Settings.Default.Save();
-
                 Common.ComboItemString item = this.cmbTORTAZO.SelectedItem as Common.ComboItemString;
                 if (item != null)
                     if (this.chkEnlinje.Checked)
                         TORTAZO.Properties.Settings.Default.Sequence_EnLinjeField = item.Key;
                     else
                         TORTAZO.Properties.Settings.Default.Sequence_TortazoField = item.Key;
+
+                TORTAZO.Properties.Settings.Default.Save();
             }
             else
             {

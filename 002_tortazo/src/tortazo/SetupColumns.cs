@@ -12,7 +12,7 @@ namespace TORTAZO
     public class SetupColumns : Form
     {
         private readonly SortableBindingList<Column> _columns;
-        private readonly List<(string Title, bool Visible, int Seq)> _original;
+        private readonly Dictionary<Column, (string Title, bool Visible, int Seq)> _original;
         private DataGridView grdColumns;
         private DataGridViewTextBoxColumn colName;
         private DataGridViewTextBoxColumn colTitle;
@@ -24,7 +24,7 @@ namespace TORTAZO
         public SetupColumns(SortableBindingList<Column> columns)
         {
             _columns = columns;
-            _original = columns.Select(c => (c.Title, c.Visible, c.Seq)).ToList();
+            _original = columns.ToDictionary(c => c, c => (c.Title, c.Visible, c.Seq));
             InitializeComponent();
             grdColumns.AutoGenerateColumns = false;
             grdColumns.DataSource = new BindingSource { DataSource = _columns };
@@ -34,11 +34,10 @@ namespace TORTAZO
         {
             grdColumns.EndEdit();
             // En endret rekkefølge går foran en uendret med samme verdi.
-            var ordered = Enumerable.Range(0, _columns.Count)
-                .OrderBy(i => _columns[i].Seq)
-                .ThenBy(i => _columns[i].Seq == _original[i].Seq)
-                .ThenBy(i => _original[i].Seq)
-                .Select(i => _columns[i])
+            var ordered = _columns
+                .OrderBy(c => c.Seq)
+                .ThenBy(c => c.Seq == _original[c].Seq)
+                .ThenBy(c => _original[c].Seq)
                 .ToList();
             for (var i = 0; i < ordered.Count; i++)
             {
@@ -64,9 +63,9 @@ namespace TORTAZO
         {
             if (DialogResult != DialogResult.OK)
             {
-                for (var i = 0; i < _columns.Count; i++)
+                foreach (var original in _original)
                 {
-                    (_columns[i].Title, _columns[i].Visible, _columns[i].Seq) = _original[i];
+                    (original.Key.Title, original.Key.Visible, original.Key.Seq) = original.Value;
                 }
             }
 

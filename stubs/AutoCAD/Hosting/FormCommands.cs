@@ -1,4 +1,4 @@
-// The user's hand on the host's windows, typed as commands: list, click, type into, tick, choose, edit grid cells,
+// The user's hand on the host's windows, typed as commands: list, click, type into, tick, choose, edit grid cells, sort a grid by a column (its header clicked),
 // switch tab and close the open forms, and picture the screen (palette sets and dialogs). A line typed while a dialog is open runs in it.
 using System;
 using System.Linq;
@@ -19,6 +19,7 @@ namespace Autodesk.AutoCAD.Hosting
             Register("UITAB", () => WithControl<TabPage>(2, (c, a) => ((TabControl)c.Parent).SelectedTab = (TabPage)c));
             Register("UICELL", () => WithControl<DataGridView>(5, (g, a) => EditCell(g, a[2], a[3], a[4]), 4));
             Register("UICELLCLICK", () => WithControl<DataGridView>(4, (g, a) => ClickCell(g, a[2], a[3])));
+            Register("UISORT", () => WithControl<DataGridView>(3, (g, a) => g.Sort(g.Columns[a[2]], System.ComponentModel.ListSortDirection.Ascending)));
             Register("UIGRID", () => WithControl<DataGridView>(2, (g, a) => WriteGrid(g)));
             Register("UICLOSE", () => WithForm(1, (f, a) => f.Close()));
             Register("UISNAP", () => Snap((ReadLine() ?? string.Empty).Trim()));

@@ -38,6 +38,7 @@ namespace TORTAZO
         private TortazoObjectsControl _tortazoObjectsControl;
         private LineObjectsControl _lineObjectsControl;
         private bool _addedImpliedSelectionChanged;
+        private Document _eventsDocument;
         private const double TOLERANCE = 0.001;
         private const string TORTAZO2027 = "TORTAZO2027";
         private const string TORTAZO_PATH = "Autodesk\\ApplicationPlugins\\TORTAZO2027.bundle";
@@ -165,6 +166,7 @@ namespace TORTAZO
                 _tortazoObjectsControl.ShowCurrentSelection(null);
                 _lineObjectsControl.ShowCurrentSelection(null);
 
+                _eventsDocument = activeDocument;
                 var db = activeDocument.Database;
                 db.ObjectAppended -= Database_ObjectAppended;
                 db.ObjectAppended += Database_ObjectAppended;
@@ -176,7 +178,9 @@ namespace TORTAZO
                 db.ObjectUnappended += Database_ObjectUnappended;
                 db.ObjectModified -= database_ObjectModified;
                 db.ObjectModified += database_ObjectModified;
+                activeDocument.Editor.PointMonitor -= editor_PointMonitor;
                 activeDocument.Editor.PointMonitor += editor_PointMonitor;
+                activeDocument.ImpliedSelectionChanged -= MdiActiveDocument_ImpliedSelectionChanged;
                 activeDocument.ImpliedSelectionChanged += MdiActiveDocument_ImpliedSelectionChanged;
                 if (!_addedImpliedSelectionChanged)
                 {
@@ -198,8 +202,7 @@ namespace TORTAZO
 
                 if (_tortazoObjectsControl == null) {return;}
 
-                var documentManager = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager;
-                var activeDocument = documentManager.MdiActiveDocument;
+                var activeDocument = _eventsDocument;
                 if (activeDocument == null) { return; }
 
                 var db = activeDocument.Database;
@@ -211,6 +214,7 @@ namespace TORTAZO
                 activeDocument.Editor.PointMonitor -= editor_PointMonitor;
                 if (_addedImpliedSelectionChanged)
                 {
+                    activeDocument.ImpliedSelectionChanged -= MdiActiveDocument_ImpliedSelectionChanged;
                     _addedImpliedSelectionChanged = false;
                 }
             }
@@ -225,6 +229,7 @@ namespace TORTAZO
         private void DocumentManager_DocumentBecameCurrent(object sender, DocumentCollectionEventArgs e)
         {
             UnloadDocumentEvents();
+            LoadDocumentEvents();
         }
 
         private void DocumentManager_DocumentToBeDestroyed(object sender, DocumentCollectionEventArgs e)
