@@ -10,6 +10,7 @@ namespace BelleRio
     public class CableTypeViewModel : ObservableValidator
     {
         private readonly CableType _cableType;
+        private string _name;
 
         public CableTypeViewModel()
         {
@@ -27,6 +28,7 @@ namespace BelleRio
             {
                 var image = new Image();
                 image.Source = new BitmapImage(new Uri("pack://application:,,,/BelleRio;component/kabel.png", UriKind.Absolute));
+                CableImage = image;
             }
         }
 
@@ -38,7 +40,7 @@ namespace BelleRio
 
         [Required]
         [StringLength(3)]
-        public string Name { get; set; }
+        public string Name { get => _name; set => SetProperty(ref _name, value, true); }
 
         public string? Filename { get; set; }
 

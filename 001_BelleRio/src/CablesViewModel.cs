@@ -221,6 +221,8 @@ namespace BelleRio
             if (cable == null) return;
 
             _context.Cables.Remove(cable);
+            foreach (var cableTypeViewModel in CableTypes.Where(t => t != CurrentCableType))
+                cableTypeViewModel.Cables.Remove(CurrentCable);
             CurrentCableType.Cables.Remove(CurrentCable);
             var cableViewModel = CurrentCableType.Cables.FirstOrDefault();
             CurrentCable = cableViewModel;

@@ -75,6 +75,14 @@ namespace BelleRio.Tests
                 type.Cables[0].Favorite = true;
                 type.Cables[2].Favorite = false;
                 Assert.Equal(new[] { "PFSP 3G1,5" }, favourites.Cables.Select(c => c.ProductName));
+
+                // a favourite deleted while the favourites are shown leaves its own type too
+                type.Cables[1].Favorite = true;
+                vm.CurrentCableType = favourites;
+                vm.CurrentCable = favourites.Cables[1];
+                vm.CableDeleteCommand.Execute(null);
+                Assert.Equal(new[] { "PFSP 3G1,5", "PFSP 3G10" }, type.Cables.Select(c => c.ProductName));
+                Assert.Equal(new[] { "PFSP 3G1,5" }, favourites.Cables.Select(c => c.ProductName));
                 vm.Save();
             }
 

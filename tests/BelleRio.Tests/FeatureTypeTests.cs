@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ValvaVo;
 using Xunit;
@@ -9,12 +10,13 @@ namespace BelleRio.Tests
     {
         private readonly AttributeTypeParam _width = Width();
         private readonly AttributeTypeString _product = Product();
+        private readonly AttributeTypeParam _height = new AttributeTypeParam { AttributeTypeGuid = Guid.NewGuid(), Name = "Høyde", ShortName = "H", Z = true };
 
         [Fact]
         public void ParametricTypeSavesPointsPolylinesSurfacesAndPointAttributes()
         {
             var ft = NewFeatureType<FeatureTypeParametric>("Kanal", _width, _product);
-            Seed(_width, _product, ft);
+            Seed(_width, _product, _height, ft);
 
             using (var ctx = Open())
             {
@@ -38,7 +40,10 @@ namespace BelleRio.Tests
                 vm.SelectedPoints.Add(p3);
                 var dependent = Assert.Single(vm.PointAttributes);
                 Assert.Equal(("Bredde", false), (dependent.Name, dependent.Depended));
+                var changed = new List<string>();
+                dependent.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
                 dependent.Depended = true;
+                Assert.Equal(new[] { "Depended", "DependedText" }, changed);
                 vm.CheckedPointAttribute(dependent);
                 vm.SelectedPoints.Clear();
                 vm.SelectedPoints.Add(p1);
@@ -63,6 +68,30 @@ namespace BelleRio.Tests
                 Assert.Single(vm.Polylines);
                 Assert.Single(vm.Surfaces);
                 Assert.Equal(new[] { widthGuid }, vm.Points[2].AttributeGuids);
+
+                // a point added, the highest before it deleted; a new attribute linked to it; saved twice
+                var height = vm.Attributes.Single(a => a.Name == "Høyde");
+                height.Selected = true;
+                height.InitValue = 50;
+                var p5 = vm.PointAdd(50, 100, 0);
+                vm.Points.Remove(vm.Points.Single(p => p.Id == 4));
+                vm.SelectedPoints.Add(p5);
+                var linked = vm.PointAttributes.Single(a => a.Name == "Høyde");
+                linked.Depended = true;
+                vm.CheckedPointAttribute(linked);
+                vm.Save();
+                Assert.Equal(new[] { "Høyde" }, read.Points.Single(p => p.Id == 5).AttributeParams.Select(a => a.AttributeType.Name));
+                vm.Save();
+            }
+
+            using (var ctx = Open())
+            {
+                var read = ctx.FeatureTypes.OfType<FeatureTypeParametric>().Single();
+                var height = read.Attributes.Single(a => a.AttributeTypeGuid == _height.AttributeTypeGuid);
+                Assert.Equal(new[] { 1, 2, 3, 5 }, read.Points.Select(p => p.Id));
+                Assert.Equal(new[] { height }, read.Points[3].AttributeParams);
+                Assert.Equal(100, read.Points[3].DeltaY);
+                Assert.Equal("-", read.Attributes.OfType<FeatureTypeAttributeString>().Single().Value);
             }
         }
 
@@ -77,6 +106,7 @@ namespace BelleRio.Tests
 
             using (var ctx = Open())
             {
+                new FeatureTypeBlockViewModel(ctx.FeatureTypes.OfType<FeatureTypeBlock>().Single(t => t.Name == "Stikk"), ctx).Save();
                 var vm = new FeatureTypesViewModel(ctx);
                 vm.CurrentFeatureType = vm.FeatureTypes.Single(t => t.Name == "Stikk");
                 vm.Delete();
@@ -91,6 +121,7 @@ namespace BelleRio.Tests
             {
                 Assert.Equal("Stikk", ctx.FeatureTypes.Single().Name);
                 Assert.Equal(2, ctx.Attributes.OfType<FeatureTypeAttribute>().Count());
+                Assert.Equal("-", ctx.Attributes.OfType<FeatureTypeAttributeString>().Single().Value);
             }
         }
     }

@@ -48,7 +48,7 @@ namespace BelleRio
         public bool? Depended
         {
             get { return _depended; }
-            set { SetProperty(ref _depended, value); }
+            set { SetProperty(ref _depended, value); OnPropertyChanged(nameof(DependedText)); }
         }
 
         public string DependedText

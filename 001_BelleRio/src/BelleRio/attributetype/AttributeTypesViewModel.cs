@@ -181,7 +181,7 @@ public class AttributeTypesViewModel : ObservableValidator
         _context.SaveChanges();
         var attributeTypeVM = new AttributeTypeViewModel(attributeType);
         AttributeTypes.Add(attributeTypeVM);
-        _currentAttributeType = attributeTypeVM;
+        CurrentAttributeType = attributeTypeVM;
     }
 
     public void AddString()
@@ -204,7 +204,7 @@ public class AttributeTypesViewModel : ObservableValidator
         _context.SaveChanges();
         var attributeTypeVM = new AttributeTypeViewModel(attributeType);
         AttributeTypes.Add(attributeTypeVM);
-        _currentAttributeType = attributeTypeVM;
+        CurrentAttributeType = attributeTypeVM;
     }
 
     public AttributeTypesViewModel()

@@ -50,6 +50,7 @@ namespace BelleRio
 				var attributeVm = new AttributeViewModel()
 				{
 					Name = attributeType.Name,
+					AttributeGuid = Guid.NewGuid(),
 					AttributeTypeGuid = attributeType.AttributeTypeGuid
 				};
 				if (attributeType is AttributeTypeParam attributeParam)
@@ -193,7 +194,7 @@ namespace BelleRio
 							{
 								featureTypeAttribute = new FeatureTypeAttributeParam()
 								{
-									AttributeGuid = Guid.NewGuid(),
+									AttributeGuid = attributeViewModel.AttributeGuid,
 									AttributeType = atype,
 									FeatureType = _featureTypeParametric,
 									Value = attributeViewModel.InitValue
@@ -214,19 +215,12 @@ namespace BelleRio
 							{
 								featureTypeAttribute = new FeatureTypeAttributeString()
 								{
-									AttributeGuid = Guid.NewGuid(),
+									AttributeGuid = attributeViewModel.AttributeGuid,
 									AttributeType = atype,
 									FeatureType = _featureTypeParametric,
 									Value = "StringValue?"
 								};
 								_modelContext.Attributes.Add(featureTypeAttribute);
-							}
-							else
-							{
-								if (featureTypeAttribute is FeatureTypeAttributeString featureTypeAttributeString)
-								{
-									featureTypeAttributeString.Value = "ToDo";
-								}
 							}
 						}
 					}
@@ -269,13 +263,7 @@ namespace BelleRio
 				if (Point == null)
 				{
 					Point = new Point3D();
-					var newId = 0;
-					if (_featureTypeParametric.Points.Any())
-					{
-						newId = _featureTypeParametric.Points.Max(p => p.Id);
-					}
-					newId++;
-					Point.Id = newId;
+					Point.Id = point.Id;
 					_featureTypeParametric.Points.Add(Point);
 				}
 				Point.DeltaX = point.DeltaX;
@@ -298,7 +286,7 @@ namespace BelleRio
 				Point.AttributeParams.Clear();
 				foreach (var attributeGuid in point.AttributeGuids)
 				{
-					var pointAttribute = _modelContext.Attributes.FirstOrDefault(a => a.AttributeGuid == attributeGuid);
+					var pointAttribute = _featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == attributeGuid);
 					if (pointAttribute != null)
 					{
 						if (pointAttribute is FeatureTypeAttributeParam pointAttributeParam)

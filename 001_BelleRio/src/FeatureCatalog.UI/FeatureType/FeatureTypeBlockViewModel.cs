@@ -97,13 +97,6 @@ namespace BelleRio
                                 };
                                 _modelContext.Attributes.Add(fba);
                             }
-                            else
-                            {
-                                if (fba is FeatureTypeAttributeString fas)
-                                {
-                                    fas.Value = "ToDo";
-                                }
-                            }
                         }
                     }
                     else
