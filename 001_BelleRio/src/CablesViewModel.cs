@@ -221,6 +221,7 @@ namespace BelleRio
             if (cable == null) return;
 
             _context.Cables.Remove(cable);
+            // the other lists first: removing it from the list shown clears CurrentCable through the selection
             foreach (var cableTypeViewModel in CableTypes.Where(t => t != CurrentCableType))
                 cableTypeViewModel.Cables.Remove(CurrentCable);
             CurrentCableType.Cables.Remove(CurrentCable);
