@@ -8,13 +8,13 @@ namespace TortazoExport
 {
     public static class LineObjectsReport
     {
-        private static Dictionary<string, int> m_ListId;
+        private static Dictionary<string, int> m_HeaderColumns;
 
         public static void ExportToExcel(TortazoModel.TortazoModel tortazoModel, System.Windows.Forms.ProgressBar progressBar)
         {
             Application excel = new Application();
-            Workbook workBok = excel.Workbooks.Add(Properties.Settings.Default.LineSchemaFile);
-            Worksheet workSheet = workBok.ActiveSheet as Worksheet;
+            Workbook workBook = excel.Workbooks.Add(Properties.Settings.Default.LineSchemaFile);
+            Worksheet workSheet = workBook.ActiveSheet as Worksheet;
             if (workSheet is null)
                 return;
 
@@ -70,27 +70,27 @@ namespace TortazoExport
         private static void ExportRow(Worksheet workSheet, int currentRow, string header,
             string value)
         {
-            if (!m_ListId.ContainsKey(header))
+            if (!m_HeaderColumns.ContainsKey(header))
                 return;
-            workSheet.Cells[currentRow, m_ListId[header]].Value = value;
+            workSheet.Cells[currentRow, m_HeaderColumns[header]].Value = value;
         }
 
         private static void ExcelHeaders(Application excel)
         {
             excel.Goto(@"START");
-            m_ListId = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-            var lstHeaders = excel.ActiveCell.EntireRow;
-            for (int i = 1; i <= lstHeaders.Cells.Count; i++)
+            m_HeaderColumns = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+            var headerRow = excel.ActiveCell.EntireRow;
+            for (int i = 1; i <= headerRow.Cells.Count; i++)
             {
-                var cell = lstHeaders.Cells[i];
+                var cell = headerRow.Cells[i];
                 if (cell.Value is null)
                     continue;
                 var header = cell.Value.ToString();
                 if (string.IsNullOrWhiteSpace(header))
                     continue;
-                if (m_ListId.ContainsKey(header))
+                if (m_HeaderColumns.ContainsKey(header))
                     continue;
-                m_ListId.Add(header, i);
+                m_HeaderColumns.Add(header, i);
             }
         }
     }
