@@ -64,7 +64,7 @@ public static class TortazoLineReport
             var cells = line.SplitWithQualifier(',', '\'', true);
 
             int colIndex = 0;
-            var tortazoObj = new LineObject();
+            var lineObject = new LineObject();
 
             if (isHeader)
             {
@@ -79,67 +79,67 @@ public static class TortazoLineReport
 
                     if (colIndex == _blockName)
                     {
-                        tortazoObj.LineBlockName = cell;
+                        lineObject.LineBlockName = cell;
                     }
                     else if (colIndex == _ford)
                     {
-                        tortazoObj.Ford = cell;
+                        lineObject.Ford = cell;
                     }
                     else if (colIndex == _kurs)
                     {
-                        tortazoObj.Kurs = cell;
+                        lineObject.Kurs = cell;
                     }
                     else if (colIndex == _sikr)
                     {
-                        tortazoObj.Sikr = cell;
+                        lineObject.Sikr = cell;
                     }
                     else if (colIndex == _typ)
                     {
-                        tortazoObj.Typ = cell;
+                        lineObject.Typ = cell;
                     }
                     else if (colIndex == _kont)
                     {
-                        tortazoObj.Kont = cell;
+                        lineObject.Kont = cell;
                     }
                     else if (colIndex == _typ1)
                     {
-                        tortazoObj.Typ1 = cell;
+                        lineObject.Typ1 = cell;
                     }
                     else if (colIndex == _kabel)
                     {
-                        tortazoObj.Kabel = cell;
+                        lineObject.Kabel = cell;
                     }
                     else if (colIndex == _kabnr)
                     {
-                        tortazoObj.Kabnr = cell;
+                        lineObject.Kabnr = cell;
                     }
                     else if (colIndex == _adr1)
                     {
-                        tortazoObj.Adr1 = cell;
+                        lineObject.Adr1 = cell;
                     }
                     else if (colIndex == _last)
                     {
-                        tortazoObj.Last = cell;
+                        lineObject.Last = cell;
                     }
                     else if (colIndex == _mrk1)
                     {
-                        tortazoObj.Mrk1 = cell;
+                        lineObject.Mrk1 = cell;
                     }
                     else if (colIndex == _rklist)
                     {
-                        tortazoObj.Rklist = cell;
+                        lineObject.Rklist = cell;
                     }
                     else if (colIndex == _rklemme)
                     {
-                        tortazoObj.Rklemme = cell;
+                        lineObject.Rklemme = cell;
                     }
                     else if (colIndex == _forlegn)
                     {
-                        tortazoObj.Forlegn = cell;
+                        lineObject.Forlegn = cell;
                     }
                     colIndex++;
                 }
-                model.LineObjects.Add(tortazoObj);
+                model.LineObjects.Add(lineObject);
             }
         }
     }

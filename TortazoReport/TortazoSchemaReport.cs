@@ -52,7 +52,7 @@ public static class TortazoSchemaReport
             var cells = line.SplitWithQualifier(',', '\'', true);
 
             int colIndex = 0;
-            var tortazoObj = new TortazoSchema();
+            var tortazoSchema = new TortazoSchema();
 
             if (isHeader)
             {
@@ -67,27 +67,27 @@ public static class TortazoSchemaReport
 
                     if (colIndex == _produktName)
                     {
-                        tortazoObj.ProduktNavn = cell;
+                        tortazoSchema.ProduktNavn = cell;
                     }
                     else if (colIndex == _komp)
                     {
-                        tortazoObj.Komp = cell;
+                        tortazoSchema.Komp = cell;
                     }
                     else if (colIndex == _type)
                     {
-                        tortazoObj.Type = cell;
+                        tortazoSchema.Type = cell;
                     }
                     else if (colIndex == _ref)
                     {
-                        tortazoObj.Ref = cell;
+                        tortazoSchema.Ref = cell;
                     }
                     else if (colIndex == _keyId)
                     {
-                        tortazoObj.KeyId = cell;
+                        tortazoSchema.KeyId = cell;
                     }
                     colIndex++;
                 }
-                model.TortazoSchemas.Add(tortazoObj);
+                model.TortazoSchemas.Add(tortazoSchema);
             }
         }
     }
