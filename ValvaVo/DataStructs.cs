@@ -38,11 +38,11 @@ namespace ValvaVo
             {
                 if (p.AttributeType is AttributeTypeParam { X: true } attributeTypeParam)
                 {
-                    var v = attributeParams.FirstOrDefault(a =>
+                    var featureTypeParam = attributeParams.FirstOrDefault(a =>
                         a.AttributeTypeGuid == attributeTypeParam.AttributeTypeGuid);
-                    if (v != null && Math.Abs(v.Value) > 0.00001)
+                    if (featureTypeParam != null && Math.Abs(featureTypeParam.Value) > 0.00001)
                     {
-                        dX *= v.Value / p.Value;
+                        dX *= featureTypeParam.Value / p.Value;
                     }
                 }
             }
@@ -57,11 +57,11 @@ namespace ValvaVo
             {
                 if (p.AttributeType is AttributeTypeParam { Y: true } attributeTypeParam)
                 {
-                    var v = attributeParams.FirstOrDefault(a =>
+                    var featureTypeParam = attributeParams.FirstOrDefault(a =>
                         a.AttributeTypeGuid == attributeTypeParam.AttributeTypeGuid);
-                    if (v != null && Math.Abs(v.Value) > 0.00001)
+                    if (featureTypeParam != null && Math.Abs(featureTypeParam.Value) > 0.00001)
                     {
-                        dY *= v.Value / p.Value;
+                        dY *= featureTypeParam.Value / p.Value;
                     }
                 }
             }

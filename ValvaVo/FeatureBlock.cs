@@ -82,13 +82,12 @@ namespace ValvaVo
                 if (JSonIsLoaded == false)
                     return _inheritanceJSonValue;
 
-                InheritanceJSonObject pp = new InheritanceJSonObject
+                InheritanceJSonObject jsonObject = new InheritanceJSonObject
                 {
                     BlockName = BlockName,
                     Rotate = Rotate
                 };
-                string JSonValue = JsonConvert.SerializeObject(pp);
-                return JSonValue;
+                return JsonConvert.SerializeObject(jsonObject);
             }
 
             set

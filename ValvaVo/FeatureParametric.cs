@@ -23,9 +23,7 @@ namespace ValvaVo
             {
                 string attribs = string.Join("+",Attributes.OfType<FeatureAttributeParam>().Select(v => v.ValueAsString));
 
-                string retVal = $"TORTAZO_{Name}_{attribs}_{FeatureGuid.ToString("N")}";
-
-                return retVal;
+                return $"TORTAZO_{Name}_{attribs}_{FeatureGuid.ToString("N")}";
             }
         }
 
@@ -151,14 +149,13 @@ namespace ValvaVo
                 if (JSonIsLoaded == false)
                     return _inheritanceJSonValue;
 
-                InheritanceJSonObject pp = new InheritanceJSonObject
+                InheritanceJSonObject jsonObject = new InheritanceJSonObject
                 {
                     InsertionPointX = InsertionPointX,
                     InsertionPointY = InsertionPointY,
                     InsertionPointZ = InsertionPointZ
                 };
-                string JSonValue = JsonConvert.SerializeObject(pp);
-                return JSonValue;
+                return JsonConvert.SerializeObject(jsonObject);
             }
 
             set

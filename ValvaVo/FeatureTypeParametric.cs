@@ -371,7 +371,7 @@ namespace ValvaVo
                     }
                 }
 
-                var JSonValue = JsonConvert.SerializeObject
+                return JsonConvert.SerializeObject
                     (new InheritanceJSonObject
                     {
                         Points = ptList,
@@ -403,7 +403,6 @@ namespace ValvaVo
                         SectionRadiusInner = SectionRadiusInner
 
                     });
-                return JSonValue; ;
             }
 
             set
@@ -475,10 +474,10 @@ namespace ValvaVo
                 {
                     foreach (var g in p.AttributeParamAttributeGuids)
                     {
-                        FeatureTypeAttribute ft = Attributes.FirstOrDefault(a => a.AttributeGuid == g);
-                        if (ft != null)
-                            if (ft is FeatureTypeAttributeParam val)
-                                p.AttributeParams.Add(val);
+                        FeatureTypeAttribute attribute = Attributes.FirstOrDefault(a => a.AttributeGuid == g);
+                        if (attribute != null)
+                            if (attribute is FeatureTypeAttributeParam attributeParam)
+                                p.AttributeParams.Add(attributeParam);
                     }
                 }
             }
@@ -492,12 +491,7 @@ namespace ValvaVo
             if (attributeGuid == null)
                 return null;
 
-            FeatureTypeAttributeParam atcParam = Attributes.FirstOrDefault(f => f.AttributeGuid == attributeGuid) as FeatureTypeAttributeParam;
-
-            if (atcParam != null)            
-                return atcParam;            
-
-            return null;
+            return Attributes.FirstOrDefault(f => f.AttributeGuid == attributeGuid) as FeatureTypeAttributeParam;
         }
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 
 namespace ValvaVo
 {
@@ -10,26 +9,23 @@ namespace ValvaVo
         /// </summary>
         public static void RedirectAssembly()
         {
-            var autocadAssemblies = AppDomain.CurrentDomain.GetAssemblies().OrderByDescending(a => a.FullName).Select(a => a.FullName).ToList();
-
-            AppDomain currentDomain = AppDomain.CurrentDomain;
-            currentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
+            AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
         }
 
         private static System.Reflection.Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             var assemblyName = new System.Reflection.AssemblyName(args.Name);
-            System.Reflection.Assembly res = null;
+            System.Reflection.Assembly assembly = null;
             AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
             try
             {
-                res = System.Reflection.Assembly.Load(assemblyName.Name);
+                assembly = System.Reflection.Assembly.Load(assemblyName.Name);
             }
             catch
             {
             }
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
-            return res;
+            return assembly;
         }
 
     }

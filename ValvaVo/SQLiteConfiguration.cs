@@ -22,8 +22,7 @@ namespace ValvaVo
         /// <returns></returns>
         public DbConnection CreateConnection(string nameOrConnectionString)
         {
-            var conn = new SQLiteConnection(nameOrConnectionString);
-            return conn;
+            return new SQLiteConnection(nameOrConnectionString);
         }
     }
 
