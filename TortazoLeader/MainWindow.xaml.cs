@@ -37,14 +37,14 @@ namespace TortazoLeader
 			}
 			vm.Save();
 			_context.SaveChanges();
-			RegistryKey localMachineX32 =
+			RegistryKey currentUserX32 =
 			RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
 
-			RegistryKey key = localMachineX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
+			RegistryKey key = currentUserX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
 			if (key == null)
 			{
-				localMachineX32.CreateSubKey(@"Software\TALVONIX\TORTAZO2027");
-				key = localMachineX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
+				currentUserX32.CreateSubKey(@"Software\TALVONIX\TORTAZO2027");
+				key = currentUserX32.OpenSubKey(@"Software\TALVONIX\TORTAZO2027", true);
 				if (key == null)
 				{
 					return;
@@ -63,13 +63,13 @@ namespace TortazoLeader
 			_context = new ModelContext();
 			_context.CableTypes.Load();
 			_context.Cables.Load();
-			Guid cableId = Guid.Empty;
-			string[] commands = Environment.GetCommandLineArgs();
-			if(commands.Length > 1)
+			Guid cableTypeGuid = Guid.Empty;
+			string[] commandLineArgs = Environment.GetCommandLineArgs();
+			if(commandLineArgs.Length > 1)
 			{
-				Guid.TryParse(commands[1], out cableId);
+				Guid.TryParse(commandLineArgs[1], out cableTypeGuid);
 			}
-			CablesViewModel viewModel = new CablesViewModel(_context, cableId);
+			CablesViewModel viewModel = new CablesViewModel(_context, cableTypeGuid);
 			this.DataContext = viewModel;
 		}
 	}
@@ -78,7 +78,7 @@ namespace TortazoLeader
 	{
 		// from winuser.h
 		private const int GWL_STYLE = -16,
-		  WS_MAXIMIZE_BOX = 0x10000, WS_MINIMIZE_BOX = 0x20000;
+		  WS_MAXIMIZEBOX = 0x10000, WS_MINIMIZEBOX = 0x20000;
 
 		[DllImport("user32.dll")]
 		private static extern int GetWindowLong(IntPtr hwnd, int index);
@@ -91,7 +91,7 @@ namespace TortazoLeader
 			IntPtr hwnd = new WindowInteropHelper(window).Handle;
 			var currentStyle = GetWindowLong(hwnd, GWL_STYLE);
 
-			SetWindowLong(hwnd, GWL_STYLE, (currentStyle & ~WS_MAXIMIZE_BOX & ~WS_MINIMIZE_BOX));
+			SetWindowLong(hwnd, GWL_STYLE, (currentStyle & ~WS_MAXIMIZEBOX & ~WS_MINIMIZEBOX));
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 
 namespace GarsaTix
@@ -8,12 +7,6 @@ namespace GarsaTix
 	{
 		public static void RedirectAssembly()
 		{
-			var searchAssemblies =
-				AppDomain.CurrentDomain.GetAssemblies()
-					.OrderByDescending(a => a.FullName)
-					.Select(a => a.FullName)
-					.ToList();
-
 			AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
 		}
 
