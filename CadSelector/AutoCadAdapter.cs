@@ -28,9 +28,9 @@ public static class AutoCadAdapter
 
                     var version = releaseKey;
                     var releaseNames = release.GetSubKeyNames();
-                    foreach (var x in releaseNames)
+                    foreach (var productKeyName in releaseNames)
                     {
-                        var key = release.OpenSubKey(x);
+                        var key = release.OpenSubKey(productKeyName);
                         if (key == null) continue;
 
                         var productName = key.GetValue("ProductNameGlob");
@@ -57,19 +57,19 @@ public static class AutoCadAdapter
 
                         var profileNames = profilesKey.GetSubKeyNames();
 
-                        foreach (var profiles in profileNames)
+                        foreach (var profileName in profileNames)
                         {
-                            var profile = profilesKey.OpenSubKey(profiles);
+                            var profile = profilesKey.OpenSubKey(profileName);
                             if (profile == null) continue;
 
-                            var fullKeyName = keyName + "\\" + profiles;
+                            var fullKeyName = keyName + "\\" + profileName;
 
                             var autoCad = new AutoCad
                             {
                                 ProductName = productName.ToString(),
                                 Release = releaseValue,
                                 Version = version,
-                                Profile = profiles,
+                                Profile = profileName,
                                 AutoCadKey = fullKeyName,
                                 RegistryView = registryView,
                                 AutoCadExe = autoCadExe,
@@ -84,12 +84,9 @@ public static class AutoCadAdapter
             }
         }
 
-        var orderedAutoCad =
-                autoCads.OrderByDescending(a => a.Version)
+        return autoCads.OrderByDescending(a => a.Version)
                     .ThenByDescending(a => a.ProductName)
-                ;
-
-        return orderedAutoCad.ToList();
+                    .ToList();
     }
 
     private static string GetRegistryValue(string path, string name, RegistryHive registryHive,

@@ -8,7 +8,7 @@ namespace CadSelector;
 public class AutoCadLt
 {
     private bool? _connectedToTortazo;
-    private bool _orginalConnectedToTortazo;
+    private bool _originalConnectedToTortazo;
 
     public string? ProductName { get; set; }
     public string? Release { get; set; }
@@ -37,7 +37,7 @@ public class AutoCadLt
             if (!_connectedToTortazo.HasValue)
             {
                 _connectedToTortazo = AutoCadLtAdapter.IsConnectedToTortazo(this);
-                _orginalConnectedToTortazo = _connectedToTortazo.Value;
+                _originalConnectedToTortazo = _connectedToTortazo.Value;
             }
             return _connectedToTortazo.Value;
         }
@@ -50,7 +50,7 @@ public class AutoCadLt
         {
             if (!_connectedToTortazo.HasValue)
                 return false;
-            return _connectedToTortazo != _orginalConnectedToTortazo;
+            return _connectedToTortazo != _originalConnectedToTortazo;
         }
     }
 

@@ -18,11 +18,11 @@ namespace CadSelector
                 RegistryView registryView = registryIndex == 0 ? RegistryView.Registry64 : RegistryView.Registry32;
                 RegistryKey computerRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
                 RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
-                var regkUninstallKey = computerRegistryKey.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD LT");
-                if (regkUninstallKey == null) continue;
-                foreach (string productKeyName in regkUninstallKey.GetSubKeyNames())
+                var autoCadLtKey = computerRegistryKey.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD LT");
+                if (autoCadLtKey == null) continue;
+                foreach (string productKeyName in autoCadLtKey.GetSubKeyNames())
                 {
-                    var releaseKey = regkUninstallKey.OpenSubKey(productKeyName);
+                    var releaseKey = autoCadLtKey.OpenSubKey(productKeyName);
                     if (releaseKey == null) continue;
                     foreach (var localeKeyName in releaseKey.GetSubKeyNames())
                     {
@@ -44,12 +44,12 @@ namespace CadSelector
                         var hkeyLocalMachineIndex = autoCadItemPath.IndexOf("\\", StringComparison.Ordinal);
                         autoCadItemPath = autoCadItemPath.Substring(hkeyLocalMachineIndex + 1) + "\\Profiles";
 
-                        var acadKey = registryKey.OpenSubKey(autoCadItemPath);
-                        if (acadKey == null) continue;
-                        foreach (var name in acadKey.GetSubKeyNames())
+                        var profilesKey = registryKey.OpenSubKey(autoCadItemPath);
+                        if (profilesKey == null) continue;
+                        foreach (var name in profilesKey.GetSubKeyNames())
                         {
                             if (string.Compare(name, "<<Unnamed Profile>>", StringComparison.InvariantCultureIgnoreCase) != 0) continue;
-                            var profileKey = acadKey.OpenSubKey(name);
+                            var profileKey = profilesKey.OpenSubKey(name);
                             if (profileKey == null) continue;
 
                             var autoCad = new AutoCadLt
@@ -122,17 +122,17 @@ namespace CadSelector
             SetPath(autoCad, stringToSet, name);
         }
 
-        private static void SetPath(AutoCadLt autoCad, string templatePath, string name)
+        private static void SetPath(AutoCadLt autoCad, string value, string name)
         {
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
-            var supportKeyPath = autoCad.AutoCadKey + "\\General";
-            var supportKey = registryKey.OpenSubKey(supportKeyPath, true);
-            if (supportKey == null)
+            var generalKeyPath = autoCad.AutoCadKey + "\\General";
+            var generalKey = registryKey.OpenSubKey(generalKeyPath, true);
+            if (generalKey == null)
             {
                 return;
             }
 
-            supportKey.SetValue(name, templatePath);
+            generalKey.SetValue(name, value);
         }
 
         private static void RemoveTortazoPaths(IList<string> paths)
@@ -199,15 +199,15 @@ namespace CadSelector
         {
             var splitSign = new[] { ";" };
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
-            var supportKeyPath = autoCad.AutoCadKey + "\\General";
-            var supportKey = registryKey.OpenSubKey(supportKeyPath);
-            if (supportKey == null)
+            var generalKeyPath = autoCad.AutoCadKey + "\\General";
+            var generalKey = registryKey.OpenSubKey(generalKeyPath);
+            if (generalKey == null)
             {
                 return null;
             }
 
-            var supportValue = supportKey.GetValue("PrinterStyleSheetDir").ToString();
-            return supportValue!.Split(splitSign, StringSplitOptions.RemoveEmptyEntries).ToList();
+            var value = generalKey.GetValue("PrinterStyleSheetDir").ToString();
+            return value!.Split(splitSign, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
 
         public static void RemovePrinterStyleSheetDir(IList<string> paths)
@@ -274,15 +274,15 @@ namespace CadSelector
         {
             var splitSign = new[] { ";" };
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
-            var supportKeyPath = autoCad.AutoCadKey + "\\General";
-            var supportKey = registryKey.OpenSubKey(supportKeyPath);
-            if (supportKey == null)
+            var generalKeyPath = autoCad.AutoCadKey + "\\General";
+            var generalKey = registryKey.OpenSubKey(generalKeyPath);
+            if (generalKey == null)
             {
                 return null;
             }
 
-            var supportValue = supportKey.GetValue("ToolPalettePath").ToString();
-            return supportValue!.Split(splitSign, StringSplitOptions.RemoveEmptyEntries).ToList();
+            var value = generalKey.GetValue("ToolPalettePath").ToString();
+            return value!.Split(splitSign, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
 
         public static void RemoveTortazoToolPalettePath(IList<string> paths)

@@ -7,7 +7,7 @@ namespace CadSelector
     public class BricsCad
     {
         private bool? _connectedToTortazo;
-        private bool _orginalConnectedToTortazo;
+        private bool _originalConnectedToTortazo;
 
         public string ProductName { get; set; }
         public string Profile { get; set; }
@@ -49,7 +49,7 @@ namespace CadSelector
                 if (_connectedToTortazo == null)
                 {
                     _connectedToTortazo = BricsCadAdapter.IsConnectedToTortazo(this);
-                    _orginalConnectedToTortazo = _connectedToTortazo.Value;
+                    _originalConnectedToTortazo = _connectedToTortazo.Value;
                 }
                 return _connectedToTortazo.Value;
             }
@@ -64,7 +64,7 @@ namespace CadSelector
             get
             {
                 if (_connectedToTortazo == null) return false;
-                return _connectedToTortazo != _orginalConnectedToTortazo;
+                return _connectedToTortazo != _originalConnectedToTortazo;
             }
         }
     }

@@ -126,13 +126,13 @@ namespace CadSelector
             SetPath(bricsCad, value, name);
         }
  
-        private static void SetPath(BricsCad bricsCad, string templatePath, string name)
+        private static void SetPath(BricsCad bricsCad, string value, string name)
         {
             RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
-            var templatePathKey = userKey.OpenSubKey(subKeyName,true);
-            if (templatePathKey is null) { return; }
-            templatePathKey.SetValue(name, templatePath);
+            var configKey = userKey.OpenSubKey(subKeyName,true);
+            if (configKey is null) { return; }
+            configKey.SetValue(name, value);
         }
  
         private static void RemoveTortazoPaths(IList<string> paths)
@@ -289,38 +289,38 @@ namespace CadSelector
  
         private static string GetTortazoPath()
         {
-            var documentsFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
-            return Path.Combine(documentsFolder, LocationConstants.TortazoPath);
+            var programFilesFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
+            return Path.Combine(programFilesFolder, LocationConstants.TortazoPath);
         }
  
         public static bool ConnectTortazoToBricsCad(BricsCad bricsCad)
         {
             var paths = SupportSearchFilePath(bricsCad);
             RemoveTortazoPaths(paths);
-            var elipath = GetTortazoPath();
+            var tortazoPath = GetTortazoPath();
  
-            if (string.IsNullOrEmpty(elipath)) { return false; }
+            if (string.IsNullOrEmpty(tortazoPath)) { return false; }
  
-            paths.Add(elipath);
-            paths.Add(Path.Combine(elipath, "BRX_APP"));
-            paths.Add(Path.Combine(elipath, "SYMBOLS"));
-            paths.Add(Path.Combine(elipath, "KNX"));
-            paths.Add(Path.Combine(elipath, "TORTAZO_LIN"));
-            paths.Add(Path.Combine(elipath, "3PART"));
-            paths.Add(Path.Combine(elipath, "LSP"));
+            paths.Add(tortazoPath);
+            paths.Add(Path.Combine(tortazoPath, "BRX_APP"));
+            paths.Add(Path.Combine(tortazoPath, "SYMBOLS"));
+            paths.Add(Path.Combine(tortazoPath, "KNX"));
+            paths.Add(Path.Combine(tortazoPath, "TORTAZO_LIN"));
+            paths.Add(Path.Combine(tortazoPath, "3PART"));
+            paths.Add(Path.Combine(tortazoPath, "LSP"));
             SetSupportSearchFilePath(bricsCad, paths);
  
-            SetTemplatePath(bricsCad, Path.Combine(elipath, "Template"));
-            SetBaseFile(bricsCad, Path.Combine(elipath, "Template", "TORTAZO_ISO.dwt"));
+            SetTemplatePath(bricsCad, Path.Combine(tortazoPath, "Template"));
+            SetBaseFile(bricsCad, Path.Combine(tortazoPath, "Template", "TORTAZO_ISO.dwt"));
  
             paths = GetToolPalettePaths(bricsCad);
             RemoveTortazoToolPalettePath(paths);
-            paths.Add(Path.Combine(elipath, "ToolPalette"));
+            paths.Add(Path.Combine(tortazoPath, "ToolPalette"));
             SetToolPalettePath(bricsCad, paths);
  
             paths = GetPrinterStyleSheetDir(bricsCad);
             RemovePrinterStyleSheetDir(paths);
-            paths.Add(Path.Combine(elipath, "PLOT"));
+            paths.Add(Path.Combine(tortazoPath, "PLOT"));
             SetPrinterStyleSheetDir(bricsCad, paths);
  
             System.Diagnostics.Process.Start(bricsCad.BricsCadExe, "/t \"TORTAZO_ISO.dwt\"");

@@ -6,7 +6,7 @@ namespace CadSelector
         {
             InitializeComponent();
             
-            SourceInitialized += (x, y) => { this.HideMinimizeAndMaximizeButtons(); };
+            SourceInitialized += (sender, e) => { this.HideMinimizeAndMaximizeButtons(); };
 
             DataContext = new MainViewModel();
         }
