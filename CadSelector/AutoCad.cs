@@ -15,7 +15,7 @@ public class AutoCad
     public string? AutoCadExe { get; set; }
     public string? ProductId { get; set; }
 
-    public bool Support => string.Compare(Version, "R25.0", StringComparison.InvariantCultureIgnoreCase) >= 0;
+    public bool Support => string.Compare(Version, LocationConstants.AutoCadMinimumSupportRelease, StringComparison.InvariantCultureIgnoreCase) >= 0;
 
     public Brush? BoxColor
     {

@@ -18,7 +18,7 @@ public class AutoCadLt
     public string? AutoCadExe { get; set; }
     public string? ProductId { get; set; }
 
-    public bool Support => string.Compare(Release, "R30", StringComparison.InvariantCultureIgnoreCase) >= 0;
+    public bool Support => string.Compare(Release, LocationConstants.AutoCadLtMinimumSupportRelease, StringComparison.InvariantCultureIgnoreCase) >= 0;
 
     public Brush? BoxColor
     {

@@ -74,7 +74,7 @@ namespace CadSelector
 
         public static List<string> SupportSearchFilePath(AutoCadLt autoCad)
         {
-            var splitSign = new[] { ";" };
+            var splitSign = new[] { LocationConstants.PathSeparator };
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var supportKeyPath = autoCad.AutoCadKey + "\\General";
             var supportKey = registryKey.OpenSubKey(supportKeyPath);
@@ -114,10 +114,10 @@ namespace CadSelector
 
         private static void SetPaths(AutoCadLt autoCad, List<string> paths, string name)
         {
-            var stringToSet = string.Join(";", paths);
-            if (stringToSet.EndsWith(";"))
+            var stringToSet = string.Join(LocationConstants.PathSeparator, paths);
+            if (stringToSet.EndsWith(LocationConstants.PathSeparator))
             {
-                stringToSet = stringToSet.Substring(0, stringToSet.Length - ";".Length);
+                stringToSet = stringToSet.Substring(0, stringToSet.Length - LocationConstants.PathSeparator.Length);
             }
             SetPath(autoCad, stringToSet, name);
         }
@@ -140,7 +140,7 @@ namespace CadSelector
             for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
             {
                 var path = paths[pathIndex];
-                if (path.IndexOf("TORTAZO2027", StringComparison.InvariantCultureIgnoreCase) > 0)
+                if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)
                 {
                     paths.RemoveAt(pathIndex);
                 }
@@ -197,7 +197,7 @@ namespace CadSelector
 
         public static List<string> GetPrinterStyleSheetDir(AutoCadLt autoCad)
         {
-            var splitSign = new[] { ";" };
+            var splitSign = new[] { LocationConstants.PathSeparator };
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var generalKeyPath = autoCad.AutoCadKey + "\\General";
             var generalKey = registryKey.OpenSubKey(generalKeyPath);
@@ -215,7 +215,7 @@ namespace CadSelector
             for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
             {
                 var path = paths[pathIndex];
-                if (path.IndexOf("TORTAZO2027", StringComparison.InvariantCultureIgnoreCase) > 0)
+                if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)
                 {
                     paths.RemoveAt(pathIndex);
                 }
@@ -272,7 +272,7 @@ namespace CadSelector
 
         public static List<string> GetToolPalettePaths(AutoCadLt autoCad)
         {
-            var splitSign = new[] { ";" };
+            var splitSign = new[] { LocationConstants.PathSeparator };
             var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var generalKeyPath = autoCad.AutoCadKey + "\\General";
             var generalKey = registryKey.OpenSubKey(generalKeyPath);
@@ -290,7 +290,7 @@ namespace CadSelector
             for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
             {
                 var path = paths[pathIndex];
-                if (path.IndexOf("TORTAZO2027", StringComparison.InvariantCultureIgnoreCase) > 0)
+                if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)
                 {
                     paths.RemoveAt(pathIndex);
                 }
@@ -347,12 +347,12 @@ namespace CadSelector
 
         public static bool IsConnectedToTortazo(AutoCadLt autoCad)
         {
-            return SupportSearchFilePath(autoCad).Any(path => path.IndexOf("TORTAZO2027", StringComparison.InvariantCultureIgnoreCase) > 0);
+            return SupportSearchFilePath(autoCad).Any(path => path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0);
         }
 
         public static string GetTortazoPath()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), @"Autodesk\ApplicationPlugins\TORTAZO2027.bundle");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), LocationConstants.TortazoPath);
         }
 
         private static string GetRegistryValue(string path, string name)

@@ -20,7 +20,7 @@ namespace CadSelector
         {
             get
             {
-                return string.Compare(ProductId, "V26", StringComparison.InvariantCultureIgnoreCase) >= 0;
+                return string.Compare(ProductId, LocationConstants.BricsCadMinimumSupportRelease, StringComparison.InvariantCultureIgnoreCase) >= 0;
             }
         }
 

@@ -79,7 +79,7 @@ namespace CadSelector
         
         public static List<string> SupportSearchFilePath(BricsCad bricsCad)
         {
-            string[] separators = [";"];
+            string[] separators = [LocationConstants.PathSeparator];
  
             RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
@@ -118,8 +118,8 @@ namespace CadSelector
  
         private static void SetPaths(BricsCad bricsCad, List<string> paths, string name)
         {
-            var value = string.Join(";", paths);
-            if (value.EndsWith(";"))
+            var value = string.Join(LocationConstants.PathSeparator, paths);
+            if (value.EndsWith(LocationConstants.PathSeparator))
             {
                 value = value.Substring(0, value.Length - LocationConstants.PathSeparator.Length);
             }
@@ -177,7 +177,7 @@ namespace CadSelector
  
         public static List<string> GetPrinterStyleSheetDir(BricsCad bricsCad)
         {
-            string[] separators = [";"];
+            string[] separators = [LocationConstants.PathSeparator];
             RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
  
@@ -228,7 +228,7 @@ namespace CadSelector
  
         public static List<string> GetToolPalettePaths(BricsCad bricsCad)
         {
-            string[] separators = [";"];
+            string[] separators = [LocationConstants.PathSeparator];
             RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
  
