@@ -224,7 +224,7 @@ namespace TORTAZO
             }
         }
 
-        #region Market: Event Handlers
+        #region Event Handlers
 
         private void DocumentManager_DocumentBecameCurrent(object sender, DocumentCollectionEventArgs e)
         {
@@ -289,7 +289,7 @@ namespace TORTAZO
 
         #endregion
 
-        #region Market: Tortazo Objects methods
+        #region Tortazo Objects methods
 
         internal static ObjectId GetObjectId(string stringObjectId)
         {
@@ -300,11 +300,11 @@ namespace TORTAZO
             return db.GetObjectId(false, handle, 0);
 
         }
-        private static void FlickObject(ObjectId id, int num, int delay1, int delay2)
+        private static void FlickObject(ObjectId id, int flashCount, int highlightDelay, int unhighlightDelay)
         {
             Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < flashCount; i++)
             {
                 using (doc.LockDocument())
                 {
@@ -320,7 +320,7 @@ namespace TORTAZO
                 }
 
                 doc.Editor.UpdateScreen();
-                System.Threading.Thread.Sleep(delay1);
+                System.Threading.Thread.Sleep(highlightDelay);
 
                 using (doc.LockDocument())
                 {
@@ -337,7 +337,7 @@ namespace TORTAZO
                 }
 
                 doc.Editor.UpdateScreen();
-                System.Threading.Thread.Sleep(delay2);
+                System.Threading.Thread.Sleep(unhighlightDelay);
             }
         }
 
@@ -395,18 +395,18 @@ namespace TORTAZO
 
                     using (var transaction = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
                     {
-                        if (transaction.GetObject(ids[0], OpenMode.ForRead) is BlockReference blockReferenceUno)
+                        if (transaction.GetObject(ids[0], OpenMode.ForRead) is BlockReference pickedBlockReference)
                         {
-                            var thisBlockReference = blockReferenceUno.Handle.ToString();
+                            var pickedHandle = pickedBlockReference.Handle.ToString();
 
-                            var tortazoObjectHitt = _tortazoModel.TortazoObjects.FirstOrDefault(tortazo => tortazo.TortazoObjectId == thisBlockReference);
-                            if (tortazoObjectHitt != null)
-                                found = _tortazoObjectsControl.ShowCurrentTortazoObject(tortazoObjectHitt);
+                            var pickedTortazoObject = _tortazoModel.TortazoObjects.FirstOrDefault(tortazo => tortazo.TortazoObjectId == pickedHandle);
+                            if (pickedTortazoObject != null)
+                                found = _tortazoObjectsControl.ShowCurrentTortazoObject(pickedTortazoObject);
                             else
                             {
-                                var lineObjectHitt = _tortazoModel.LineObjects.FirstOrDefault(l => l.LineObjectId == thisBlockReference);
-                                if (lineObjectHitt != null)
-                                    found = _lineObjectsControl.ShowCurrentLineObject(lineObjectHitt);
+                                var pickedLineObject = _tortazoModel.LineObjects.FirstOrDefault(l => l.LineObjectId == pickedHandle);
+                                if (pickedLineObject != null)
+                                    found = _lineObjectsControl.ShowCurrentLineObject(pickedLineObject);
                             }
                         }
 
@@ -875,13 +875,13 @@ namespace TORTAZO
                             }
                             else
                             {
-                                var tmp = blockRef.Hyperlinks[0];
-                                if (tmp.Description != tortazoObject.HyperlinkDescription || tmp.Name != tortazoObject.HyperlinkAddress)
+                                var hyperlink = blockRef.Hyperlinks[0];
+                                if (hyperlink.Description != tortazoObject.HyperlinkDescription || hyperlink.Name != tortazoObject.HyperlinkAddress)
                                 {
                                     blockRef.UpgradeOpen();
                                     blockRef.Hyperlinks.RemoveAt(0);
-                                    tmp = new HyperLink {Description = tortazoObject.HyperlinkDescription, Name = tortazoObject.HyperlinkAddress};
-                                    blockRef.Hyperlinks.Add(tmp);
+                                    hyperlink = new HyperLink {Description = tortazoObject.HyperlinkDescription, Name = tortazoObject.HyperlinkAddress};
+                                    blockRef.Hyperlinks.Add(hyperlink);
                                 }
                             }
                         }
@@ -1351,12 +1351,12 @@ namespace TORTAZO
             };
             peo.SetRejectMessage("\nDette er ikke et TORTAZO objekt!");
             peo.AddAllowedClass(typeof(BlockReference), true);
-            var peo1 = ed.GetEntity(peo);
-            while (peo1.Status == PromptStatus.OK)
+            var entityResult = ed.GetEntity(peo);
+            while (entityResult.Status == PromptStatus.OK)
             {
                 using (var trans = doc.TransactionManager.StartTransaction())
                 {
-                    var blockRef = trans.GetObject(peo1.ObjectId, OpenMode.ForRead) as BlockReference;
+                    var blockRef = trans.GetObject(entityResult.ObjectId, OpenMode.ForRead) as BlockReference;
                     if (blockRef == null)
                     {
                         continue;
@@ -1385,7 +1385,7 @@ namespace TORTAZO
 
                     trans.Commit();
                 }
-                peo1 = ed.GetEntity(peo);
+                entityResult = ed.GetEntity(peo);
             }
         }
 
