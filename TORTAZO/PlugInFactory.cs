@@ -25,9 +25,9 @@ public class PlugInFactory<T>
         string platform = "Win64";
         int acadVersion = Application.Version.Major;
         string[] files = Directory.GetFiles(Path.Combine(dir, platform, acadVersion.ToString(CultureInfo.InvariantCulture)), "*.dll");
-        for (acadVersion = 0; acadVersion < files.Length; acadVersion++)
+        for (int i = 0; i < files.Length; i++)
         {
-            foreach (Type type in System.Reflection.Assembly.LoadFrom(files[acadVersion]).GetTypes())
+            foreach (Type type in System.Reflection.Assembly.LoadFrom(files[i]).GetTypes())
             {
                 if (type.GetInterface(typeof(T).FullName!) != null)
                 {
