@@ -107,17 +107,17 @@ public class KontForm : Form
 
     private static void SetGridValueId(DataGridView grid, int valueId)
     {
-        foreach (DataGridViewRow r in grid.Rows)
+        foreach (DataGridViewRow row in grid.Rows)
         {
-            if (r.DataBoundItem is not LineObjectMatrix.IdValue e) return;
-            if (e.Id == valueId) grid.CurrentCell = r.Cells[0];
+            if (row.DataBoundItem is not LineObjectMatrix.IdValue idValue) return;
+            if (idValue.Id == valueId) grid.CurrentCell = row.Cells[0];
         }
     }
 
     private static int GetGridValueId(DataGridView grid)
     {
         if (grid.CurrentRow == null) return 0;
-        return grid.CurrentRow.DataBoundItem is LineObjectMatrix.IdValue e ? e.Id : 0;
+        return grid.CurrentRow.DataBoundItem is LineObjectMatrix.IdValue idValue ? idValue.Id : 0;
     }
     
     private void btnCancel_Click(object sender, EventArgs e)
