@@ -14,9 +14,9 @@ namespace TORTAZO
             this.UpdateValues(false);
         }
 
-        private bool UpdateValues(bool dir)
+        private bool UpdateValues(bool save)
         {
-            if (dir)
+            if (save)
             {
                 int i;
                 if (!int.TryParse(this.txtStartNo.Text, out i))
@@ -85,22 +85,22 @@ namespace TORTAZO
             this.cmbTORTAZO.DisplayMember = "Value";
             this.cmbTORTAZO.ValueMember = "Key";
 
-            Properties.Settings value = TORTAZO.Properties.Settings.Default;
+            Properties.Settings settings = TORTAZO.Properties.Settings.Default;
 
             if (this.chkEnlinje.Checked)
             {
-                list.Add(new Common.ComboItemString("Ford", value.LineFord));
-                list.Add(new Common.ComboItemString("Kurs", value.LineKurs));
-                list.Add(new Common.ComboItemString("Sikr", value.LineSikr));
-                list.Add(new Common.ComboItemString("Typ", value.LineTyp));
-                list.Add(new Common.ComboItemString("Kabel", value.LineKabel));
-                list.Add(new Common.ComboItemString("Kabnr", value.LineKabnr));
-                list.Add(new Common.ComboItemString("Adr1", value.LineAdr1));
-                list.Add(new Common.ComboItemString("Last", value.LineLast));
-                list.Add(new Common.ComboItemString("Mrk1", value.LineMrk1));
-                list.Add(new Common.ComboItemString("Rklist", value.LineRklist));
-                list.Add(new Common.ComboItemString("Rklemme", value.LineRklemme));
-                list.Add(new Common.ComboItemString("Forlegn", value.LineForlegn));
+                list.Add(new Common.ComboItemString("Ford", settings.LineFord));
+                list.Add(new Common.ComboItemString("Kurs", settings.LineKurs));
+                list.Add(new Common.ComboItemString("Sikr", settings.LineSikr));
+                list.Add(new Common.ComboItemString("Typ", settings.LineTyp));
+                list.Add(new Common.ComboItemString("Kabel", settings.LineKabel));
+                list.Add(new Common.ComboItemString("Kabnr", settings.LineKabnr));
+                list.Add(new Common.ComboItemString("Adr1", settings.LineAdr1));
+                list.Add(new Common.ComboItemString("Last", settings.LineLast));
+                list.Add(new Common.ComboItemString("Mrk1", settings.LineMrk1));
+                list.Add(new Common.ComboItemString("Rklist", settings.LineRklist));
+                list.Add(new Common.ComboItemString("Rklemme", settings.LineRklemme));
+                list.Add(new Common.ComboItemString("Forlegn", settings.LineForlegn));
 
                 this.cmbTORTAZO.DataSource = list;
                 try
@@ -111,18 +111,18 @@ namespace TORTAZO
             }
             else
             {
-                list.Add(new Common.ComboItemString("NS_Kode", value.TortazoNS_Kode));
-                list.Add(new Common.ComboItemString("Tilleggskode", value.TortazoTilleggskode));
-                list.Add(new Common.ComboItemString("Id-Nummer", value.TortazoId_Nummer));
-                list.Add(new Common.ComboItemString("Kurs-Id", value.TortazoKurs_Id));
-                list.Add(new Common.ComboItemString("Alt_Rom", value.TortazoAlt_Rom));
-                list.Add(new Common.ComboItemString("Div", value.TortazoDiv));
-                list.Add(new Common.ComboItemString("Produkt_Navn", value.TortazoProdukt_Navn));
-                list.Add(new Common.ComboItemString("Rom", value.TortazoRom));
-                list.Add(new Common.ComboItemString("El_Nummer", value.TortazoEl_Nummer));
-                list.Add(new Common.ComboItemString("Pris", value.TortazoPris));
-                list.Add(new Common.ComboItemString("Mont_Pris", value.TortazoMont_Pris));
-                list.Add(new Common.ComboItemString("Lengde", value.TortazoLengde));
+                list.Add(new Common.ComboItemString("NS_Kode", settings.TortazoNS_Kode));
+                list.Add(new Common.ComboItemString("Tilleggskode", settings.TortazoTilleggskode));
+                list.Add(new Common.ComboItemString("Id-Nummer", settings.TortazoId_Nummer));
+                list.Add(new Common.ComboItemString("Kurs-Id", settings.TortazoKurs_Id));
+                list.Add(new Common.ComboItemString("Alt_Rom", settings.TortazoAlt_Rom));
+                list.Add(new Common.ComboItemString("Div", settings.TortazoDiv));
+                list.Add(new Common.ComboItemString("Produkt_Navn", settings.TortazoProdukt_Navn));
+                list.Add(new Common.ComboItemString("Rom", settings.TortazoRom));
+                list.Add(new Common.ComboItemString("El_Nummer", settings.TortazoEl_Nummer));
+                list.Add(new Common.ComboItemString("Pris", settings.TortazoPris));
+                list.Add(new Common.ComboItemString("Mont_Pris", settings.TortazoMont_Pris));
+                list.Add(new Common.ComboItemString("Lengde", settings.TortazoLengde));
 
                 this.cmbTORTAZO.DataSource = list;
                 try
