@@ -108,10 +108,10 @@ namespace TORTAZO
 
             if (objectIds != null && objectIds.Count > 0)
             {
-                var tortazoObjects = _tortazoModel.LineObjects
+                var selectedLineObjects = _tortazoModel.LineObjects
                     .Where(l => objectIds.Contains(l.LineObjectId)).ToList();
                 
-                bindingSource.DataSource = tortazoObjects;
+                bindingSource.DataSource = selectedLineObjects;
             }
             else
             {

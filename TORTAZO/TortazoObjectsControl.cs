@@ -278,7 +278,7 @@ public partial class TortazoObjectsControl : UserControl
 
     private void PopulateTortazoReportObjects()
     {
-        using var acadDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument();
+        using var docLock = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.LockDocument();
         foreach (var tortazoObj in _tortazoModel.TortazoObjects)
         {
             var id = new ObjectId(tortazoObj.TortazoIdPtr);
