@@ -228,7 +228,7 @@ namespace TORTAZO
         private SortableBindingList<Column> PopulateColumns()
         {
             var columnSettings = Settings.Default;
-            var linetableColumns = new SortableBindingList<Column>
+            return new SortableBindingList<Column>
             {
                 new Column(colBlockName, columnSettings.LineBlockName, columnSettings.LineBlockNameSeq, columnSettings.LineBlockNameVisible),
                 new Column(colFord, columnSettings.LineFord, columnSettings.LineFordSeq, columnSettings.LineFordVisible),
@@ -252,8 +252,6 @@ namespace TORTAZO
                 new Column(colRklemme, columnSettings.LineRklemme, columnSettings.LineRklemmeSeq, columnSettings.LineRklemmeVisible),
                 new Column(colForlegn, columnSettings.LineForlegn, columnSettings.LineForlegnSeq, columnSettings.LineForlegnVisible),
             };
-
-            return linetableColumns;
         }
 
 

@@ -55,7 +55,7 @@ public partial class TortazoObjectsControl : UserControl
     private SortableBindingList<Column> PopulateColumns()
     {
         var settings = Properties.Settings.Default;
-        var list = new SortableBindingList<Column>
+        return new SortableBindingList<Column>
         {
             new Column(colTortazoBlockName, settings.TortazoTortazoBlockName, settings.TortazoTortazoBlockNameSeq,
                 settings.TortazoTortazoBlockNameVisible),
@@ -80,7 +80,6 @@ public partial class TortazoObjectsControl : UserControl
             new Column(colHyperlinkAddress, settings.TortazoHyperlinkAddress, settings.TortazoHyperlinkAddressSeq,
                 settings.TortazoHyperlinkAddressVisible)
         };
-        return list;
     }
 
     private void SaveColumns()
