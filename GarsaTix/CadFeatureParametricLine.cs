@@ -47,7 +47,7 @@ namespace GarsaTix
                     {
                         if (!(tr.GetObject(pathObjectId, OpenMode.ForRead) is Curve curve) || !(curve is Polyline path))
                         {
-                            ed.WriteMessage("\nStøtter ikke denne entiteten."); ;
+                            ed.WriteMessage("\nStøtter ikke denne entiteten.");
                             return;
                         }
 
@@ -101,12 +101,12 @@ namespace GarsaTix
                                             solid3d.Erase(true);
                                             break;
 
-                                        case Polyline polylineIds:
-                                            polylineIds.Erase(true);
+                                        case Polyline polyline:
+                                            polyline.Erase(true);
                                             break;
 
-                                        case Line lineIds:
-                                            lineIds.Erase(true);
+                                        case Line line:
+                                            line.Erase(true);
                                             break;
 
                                         case Surface surface:
@@ -117,8 +117,8 @@ namespace GarsaTix
                             }
                             else
                             {
-                                const string str = "TORTAZO_";
-                                var name = str + Guid.NewGuid().ToString();
+                                const string blockNamePrefix = "TORTAZO_";
+                                var name = blockNamePrefix + Guid.NewGuid().ToString();
                                 blockTableRecord = new BlockTableRecord { Name = name };
 
                                 //opprette blokken
@@ -173,8 +173,8 @@ namespace GarsaTix
                                 return;
 
                             //move polyline to origo before extrude
-                            var normal = polylineStartPoint3d.GetVectorTo(Point3d.Origin);
-                            innerPath.TransformBy(Matrix3d.Displacement(normal));
+                            var toOrigin = polylineStartPoint3d.GetVectorTo(Point3d.Origin);
+                            innerPath.TransformBy(Matrix3d.Displacement(toOrigin));
 
                             //build the unit lines yyy
                             var arrayAttributeId = featureParamViewModel.AttributeParamY.AttributeTypeGuid;
@@ -205,70 +205,70 @@ namespace GarsaTix
                                     if (!point1isArrayY && !point2isArrayY)
                                     {
                                         var startPoint = innerPath.StartPoint;
-                                        var firstderic = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(startPoint));
+                                        var firstDerivative = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(startPoint));
                                         var zPlane = new Plane(Point3d.Origin, Vector3d.ZAxis);
-                                        var mangle = firstderic.AngleOnPlane(zPlane);
-                                        mangle = mangle + Math.PI / 2;
-                                        var m1 = Matrix3d.Displacement(startPoint.GetAsVector()).PostMultiplyBy(
-                                            Matrix3d.Rotation(mangle, Vector3d.ZAxis, Point3d.Origin));
+                                        var angle = firstDerivative.AngleOnPlane(zPlane);
+                                        angle = angle + Math.PI / 2;
+                                        var transform = Matrix3d.Displacement(startPoint.GetAsVector()).PostMultiplyBy(
+                                            Matrix3d.Rotation(angle, Vector3d.ZAxis, Point3d.Origin));
 
                                         //Add parameterized polyline - point1XPm
-                                        using (var glu = new Polyline())
+                                        using (var planPolyline = new Polyline())
                                         {
-                                            glu.Layer = "0";//!!!
-                                            glu.Closed = false;
+                                            planPolyline.Layer = "0";//!!!
+                                            planPolyline.Closed = false;
 
-                                            var getPto2d = Cad.Pto2d(point1FeaturePoint3d, aps, 0, 0);
-                                            var getPto2d2 = Cad.Pto2d(point2FeaturePoint3D, aps, 0, 0);
-                                            glu.AddVertexAt(0, getPto2d, 0, 0, 0);
-                                            glu.AddVertexAt(1, getPto2d2, 0, 0, 0);
-                                            glu.TransformBy(m1);
-                                            glu.Elevation = 0;
-                                            blockTableRecord.AppendEntity(glu);
-                                            tr.AddNewlyCreatedDBObject(glu, true);
+                                            var p1Pto2d = Cad.Pto2d(point1FeaturePoint3d, aps, 0, 0);
+                                            var p2Pto2d = Cad.Pto2d(point2FeaturePoint3D, aps, 0, 0);
+                                            planPolyline.AddVertexAt(0, p1Pto2d, 0, 0, 0);
+                                            planPolyline.AddVertexAt(1, p2Pto2d, 0, 0, 0);
+                                            planPolyline.TransformBy(transform);
+                                            planPolyline.Elevation = 0;
+                                            blockTableRecord.AppendEntity(planPolyline);
+                                            tr.AddNewlyCreatedDBObject(planPolyline, true);
                                         }
                                     }
                                     else if (point1isArrayY && point2isArrayY)
                                     {
                                         var endpoint = innerPath.EndPoint;
-                                        var firstderic = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(endpoint));
+                                        var firstDerivative = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(endpoint));
                                         var zPlane = new Plane(Point3d.Origin, Vector3d.ZAxis);
-                                        var mangle = firstderic.AngleOnPlane(zPlane);
-                                        mangle = mangle + Math.PI / 2;
+                                        var angle = firstDerivative.AngleOnPlane(zPlane);
+                                        angle = angle + Math.PI / 2;
 
-                                        var m1 = Matrix3d.Displacement(endpoint.GetAsVector()).PostMultiplyBy(
-                                            Matrix3d.Rotation(mangle, Vector3d.ZAxis, Point3d.Origin));
+                                        var transform = Matrix3d.Displacement(endpoint.GetAsVector()).PostMultiplyBy(
+                                            Matrix3d.Rotation(angle, Vector3d.ZAxis, Point3d.Origin));
 
-                                        using (var glu = new Polyline())
+                                        using (var planPolyline = new Polyline())
                                         {
-                                            glu.Layer = "0";//!!!
-                                            glu.Closed = false;
+                                            planPolyline.Layer = "0";//!!!
+                                            planPolyline.Closed = false;
 
                                             var p1Pto2d = Cad.Pto2d(point1FeaturePoint3d, aps, 0, insertionPointY);
                                             var p2Pto2d = Cad.Pto2d(point2FeaturePoint3D, aps, 0, insertionPointY);
 
-                                            glu.AddVertexAt(0, p1Pto2d, 0, 0, 0);
-                                            glu.AddVertexAt(1, p2Pto2d, 0, 0, 0);
-                                            glu.TransformBy(m1);
-                                            glu.Elevation = 0;
-                                            blockTableRecord.AppendEntity(glu);
-                                            tr.AddNewlyCreatedDBObject(glu, true);
+                                            planPolyline.AddVertexAt(0, p1Pto2d, 0, 0, 0);
+                                            planPolyline.AddVertexAt(1, p2Pto2d, 0, 0, 0);
+                                            planPolyline.TransformBy(transform);
+                                            planPolyline.Elevation = 0;
+                                            blockTableRecord.AppendEntity(planPolyline);
+                                            tr.AddNewlyCreatedDBObject(planPolyline, true);
                                         }
                                     }
                                     else
                                     {
                                         var x = point1FeaturePoint3d.X(aps);
-                                        var offsetCurves2 = innerPath.GetOffsetCurves(x);//offset 
+                                        var offsetCurvesAtX = innerPath.GetOffsetCurves(x);//offset 
 
-                                        foreach (Entity entity1 in offsetCurves2)
+                                        foreach (Entity offsetEntity in offsetCurvesAtX)
                                         {
-                                            if (entity1 is Polyline polyline)
+                                            if (offsetEntity is Polyline polyline)
                                             {
                                                 polyline.Elevation = 0; //viktig
                                                 polyline.ColorIndex = 256;
                                                 polyline.Layer = "0";//!!!
-                                                blockTableRecord.AppendEntity(entity1);
-                                                tr.AddNewlyCreatedDBObject(entity1, true);
+                                                blockTableRecord.AppendEntity(offsetEntity);
+                                                tr.AddNewlyCreatedDBObject(offsetEntity, true);
                                             }
                                         }
                                     }
@@ -292,10 +292,10 @@ namespace GarsaTix
     
                                     var p = innerPath.GetPoint3dAt(1);
 
-                                    var mangle = innerPath.StartPoint
+                                    var angle = innerPath.StartPoint
                                         .GetVectorTo(p).AngleOnPlane(innerPath.GetPlane());
 
-                                    sectionpo.TransformBy(Matrix3d.Rotation(mangle, Vector3d.ZAxis, Point3d.Origin));
+                                    sectionpo.TransformBy(Matrix3d.Rotation(angle, Vector3d.ZAxis, Point3d.Origin));
 
                                     var regions = Cad.RegionFromClosedCurve(sectionpo);
                                     if (regions != null)
@@ -325,8 +325,8 @@ namespace GarsaTix
 
                                     var p = innerPath.GetPoint3dAt(1);
 
-                                    var mangle = innerPath.StartPoint.GetVectorTo(p).AngleOnPlane(innerPath.GetPlane());
-                                    sectionpo.TransformBy(Matrix3d.Rotation(mangle, Vector3d.ZAxis, Point3d.Origin));
+                                    var angle = innerPath.StartPoint.GetVectorTo(p).AngleOnPlane(innerPath.GetPlane());
+                                    sectionpo.TransformBy(Matrix3d.Rotation(angle, Vector3d.ZAxis, Point3d.Origin));
 
                                     var regions = Cad.RegionFromClosedCurve(sectionpo);
                                     if (regions != null)
@@ -364,13 +364,13 @@ namespace GarsaTix
 
                                             var moveSection = innerPath.GetPointAtDist(currentPos + hMove);
 
-                                            var firstderic = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(moveSection));
+                                            var firstDerivative = innerPath.GetFirstDerivative(innerPath.GetParameterAtPoint(moveSection));
                                             var zPlane = new Plane(Point3d.Origin, Vector3d.ZAxis);
 
-                                            var mangle = firstderic.AngleOnPlane(zPlane);
-                                            mangle = mangle + Math.PI / 2;
-                                            var m1 = Matrix3d.Displacement(moveSection.GetAsVector()).PostMultiplyBy(
-                                                Matrix3d.Rotation(mangle, Vector3d.ZAxis, Point3d.Origin));
+                                            var angle = firstDerivative.AngleOnPlane(zPlane);
+                                            angle = angle + Math.PI / 2;
+                                            var transform = Matrix3d.Displacement(moveSection.GetAsVector()).PostMultiplyBy(
+                                                Matrix3d.Rotation(angle, Vector3d.ZAxis, Point3d.Origin));
 
                                             foreach (ValvaVo.Surface faceSurface in featureParamViewModel.ArraySurfaces)
                                             {
@@ -382,8 +382,7 @@ namespace GarsaTix
                                                 {
                                                     face.SetDatabaseDefaults();
 
-                                                    var s = Autodesk.AutoCAD.DatabaseServices.Surface.CreateFrom(face);
-                                                    unitList.Add(s);
+                                                    unitList.Add(Autodesk.AutoCAD.DatabaseServices.Surface.CreateFrom(face));
                                                 }
                                             }
 
@@ -394,33 +393,31 @@ namespace GarsaTix
                                                     unitSolid3D.SetDatabaseDefaults();
 
                                                     var intCol = new IntegerCollection();
-                                                    var coll = unitList.ToArray();
-
-                                                    unitSolid3D.CreateSculptedSolid(coll, intCol);
+                                                    unitSolid3D.CreateSculptedSolid(unitList.ToArray(), intCol);
 
                                                     unitSolid3D.Layer = cad.LayerTortazo3D.Name;
-                                                    unitSolid3D.TransformBy(m1);
+                                                    unitSolid3D.TransformBy(transform);
                                                     blockTableRecord.AppendEntity(unitSolid3D);
                                                 }
                                             }
 
                                             //add array extra elements
-                                            foreach (ValvaVo.Polyline bn in ftype.ArrayPolylines)
+                                            foreach (ValvaVo.Polyline arrayPolyline in ftype.ArrayPolylines)
                                             {
-                                                using (var glu = new Polyline())
+                                                using (var planPolyline = new Polyline())
                                                 {
-                                                    glu.Layer = "0"; //!!!
-                                                    glu.Closed = bn.IsClosed;
+                                                    planPolyline.Layer = "0"; //!!!
+                                                    planPolyline.Closed = arrayPolyline.IsClosed;
                                                     var index = 0;
-                                                    foreach (ValvaVo.Vertex vertex in bn.Vertices)
+                                                    foreach (ValvaVo.Vertex vertex in arrayPolyline.Vertices)
                                                     {
-                                                        glu.AddVertexAt(index, Cad.Pto2d(vertex.Point3D, aps, insertionPointX, -hMove), 0, 0, 0);
+                                                        planPolyline.AddVertexAt(index, Cad.Pto2d(vertex.Point3D, aps, insertionPointX, -hMove), 0, 0, 0);
                                                         index++;
                                                     }
 
-                                                    glu.TransformBy(m1);
-                                                    glu.Elevation = 0;
-                                                    blockTableRecord.AppendEntity(glu);
+                                                    planPolyline.TransformBy(transform);
+                                                    planPolyline.Elevation = 0;
+                                                    blockTableRecord.AppendEntity(planPolyline);
                                                 }
                                             }
 
