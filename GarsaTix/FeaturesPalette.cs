@@ -21,7 +21,7 @@ namespace GarsaTix
         private readonly ModelContext _context;
         private bool _busy;
         private CablesViewModel.CableViewModel _currentCable;
-        private ObjectId _objectId = ObjectId.Null;
+        private ObjectId _modifiedPathId = ObjectId.Null;
 
         public FeaturesPalette() : base("TORTAZO Features", "TortazoFeatures", new Guid("554DE732-36B3-4849-97E9-5B3C04759AB8"))
         {
@@ -231,10 +231,10 @@ namespace GarsaTix
 
         private void Doc_CommandEnded(object sender, CommandEventArgs e)
         {
-            if (_objectId == ObjectId.Null || _busy) return;
+            if (_modifiedPathId == ObjectId.Null || _busy) return;
             _busy = true;
-            UpdateSolid(_objectId);
-            _objectId = ObjectId.Null;
+            UpdateSolid(_modifiedPathId);
+            _modifiedPathId = ObjectId.Null;
             _busy = false;
         }
 
@@ -245,10 +245,10 @@ namespace GarsaTix
             var ed = doc.Editor;
 
             if (e.DBObject is not Curve) return;
-            var pairs = e.DBObject.GetXDataForApplication("TORTAZO_PARAM");
-            if (pairs == null) return;
+            var xdata = e.DBObject.GetXDataForApplication(Cad.APP_NAME);
+            if (xdata == null) return;
 
-            _objectId = e.DBObject.ObjectId;
+            _modifiedPathId = e.DBObject.ObjectId;
             ed.WriteMessage("\nTORTAZO line modified");
         }
 
@@ -346,15 +346,15 @@ namespace GarsaTix
             using (var tr = db.TransactionManager.StartTransaction())
             {
                 var obj = tr.GetObject(objectId, OpenMode.ForWrite);
-                var resbuf = obj.GetXDataForApplication("TORTAZO_PARAM");
+                var resbuf = obj.GetXDataForApplication(Cad.APP_NAME);
                 if (resbuf == null) return;
                 values = resbuf.AsArray();
                 tr.Commit();
             }
             if (values.Length < 6) return;
             var tv = values[1];
-            long ls = Convert.ToInt64(tv.Value.ToString(), 16);
-            var fh = new Handle(ls);
+            long handleValue = Convert.ToInt64(tv.Value.ToString(), 16);
+            var blockHandle = new Handle(handleValue);
             tv = values[2];
             if (!Guid.TryParse((string)tv.Value, out var featureGuid)) return;
 
@@ -364,8 +364,8 @@ namespace GarsaTix
             var fPar = feature as FeatureParametric;
             if (fPar == null) return;
 
-            if (!doc.Database.TryGetObjectId(fh, out ObjectId landingId)) return;
-            if (landingId.IsErased) return;
+            if (!doc.Database.TryGetObjectId(blockHandle, out ObjectId blockReferenceId)) return;
+            if (blockReferenceId.IsErased) return;
 
 
             var featureParamViewModel = new FeatureParamViewModel(fPar, _context);
@@ -382,7 +382,7 @@ namespace GarsaTix
             // Update attribute values
             using (var tr = db.TransactionManager.StartTransaction())
             {
-                var obj = tr.GetObject(landingId, OpenMode.ForWrite);
+                var obj = tr.GetObject(blockReferenceId, OpenMode.ForWrite);
                 if (obj == null) return;
                 if (obj is not BlockReference blkRef) return;
                 foreach (ObjectId id in blkRef.AttributeCollection)
@@ -394,18 +394,18 @@ namespace GarsaTix
                         {
                             if (string.Compare(attrVm.ShortName, entity.Tag, StringComparison.OrdinalIgnoreCase) == 0)
                             {
-                                if (attrVm is FeatureParamViewModel.AttributeParamViewModel attrVM)
+                                if (attrVm is FeatureParamViewModel.AttributeParamViewModel attrParamVm)
                                 {
                                     if (double.TryParse(entity.TextString, out var vt))
                                     {
-                                        attrVM.Value = vt;
+                                        attrParamVm.Value = vt;
                                     }
                                 }
                                 else
                                 {
-                                    if (attrVm is FeatureParamViewModel.AttributeStringViewModel attrVmS)
+                                    if (attrVm is FeatureParamViewModel.AttributeStringViewModel attrStringVm)
                                     {
-                                        attrVmS.Value = entity.TextString;
+                                        attrStringVm.Value = entity.TextString;
                                     }
                                 }
                             }
@@ -417,7 +417,7 @@ namespace GarsaTix
 
             if (_context.Layers.FirstOrDefault(l => l.LayerGuid == featureParamViewModel.Layer.LayerGuid) is CadLayer cadLayer)
             {
-                CadFeatureParametricLine.CreateParamLine(fPar, featureParamViewModel, objectId, landingId, cadLayer);
+                CadFeatureParametricLine.CreateParamLine(fPar, featureParamViewModel, objectId, blockReferenceId, cadLayer);
             }
             InitEvents();
         }
