@@ -85,8 +85,7 @@ namespace GarsaTix
                                         acSol.SetDatabaseDefaults();
                                         IntegerCollection intCol = new IntegerCollection();
 
-                                        Entity[] array = solids.ToArray();
-                                        acSol.CreateSculptedSolid(array, intCol); //CreateSculptedSolid es compatible para completar la figura
+                                        acSol.CreateSculptedSolid(solids.ToArray(), intCol); //CreateSculptedSolid es compatible para completar la figura
 
                                         acBlkTblRec.AppendEntity(acSol);
 
@@ -185,7 +184,7 @@ namespace GarsaTix
                             }
                             else
                             {
-                                blkRecId = (ObjectId)acBlkTbl[blockName];
+                                blkRecId = acBlkTbl[blockName];
                             }
 
 
@@ -212,9 +211,9 @@ namespace GarsaTix
                                         acBlkRefIns.TransformBy(ucs * Matrix3d.Displacement(insertionPoint - Point3d.Origin)); //User Coordinate
                                         acBlkRefIns.Rotation = rotation;
 
-                                        BlockTableRecord acBlkTblRecIns1 = acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord;
-                                        if (acBlkTblRecIns1 is not null)
-                                            acBlkTblRecIns1.AppendEntity(acBlkRefIns);
+                                        BlockTableRecord acCurSpaceBlkTblRec = acTrans.GetObject(acCurDb.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord;
+                                        if (acCurSpaceBlkTblRec is not null)
+                                            acCurSpaceBlkTblRec.AppendEntity(acBlkRefIns);
 
                                         acTrans.AddNewlyCreatedDBObject(acBlkRefIns, true);
                                         doc.TransactionManager.QueueForGraphicsFlush();
