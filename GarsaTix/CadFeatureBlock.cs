@@ -117,8 +117,8 @@ namespace GarsaTix
                                                 else
                                                 {
                                                     string fieldCode;
-                                                    var idx = id.OldIdPtr;
-                                                    fieldCode = "%<\\AcObjProp Object(%<\\_ObjId " + idx.ToString() + ">%).Length \\f \"%lu2%pr0\">%";
+                                                    var objectIdPtr = id.OldIdPtr;
+                                                    fieldCode = "%<\\AcObjProp Object(%<\\_ObjId " + objectIdPtr.ToString() + ">%).Length \\f \"%lu2%pr0\">%";
                                                     var field = new Field(fieldCode, true)
                                                     {
                                                         EvaluationOption = FieldEvaluationOptions.Automatic
@@ -187,8 +187,7 @@ namespace GarsaTix
                 object attreqConfig = acaddocman.GetSystemVariable("ATTREQ");
                 if (attreqConfig is short)
                 {
-                    short tmpAttreqConfig = (short)attreqConfig;
-                    sysvarOrgvalue = tmpAttreqConfig;
+                    sysvarOrgvalue = (short)attreqConfig;
                 }
                 acaddocman.SetSystemVariable("ATTREQ", 0);
                 ObjectId brefId;
