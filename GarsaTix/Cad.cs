@@ -113,7 +113,7 @@ namespace GarsaTix {
         /// <param name="textString"></param>
         /// <returns></returns>
         private static AttributeDefinition AttributeDefinitionInvisible(double y, CadLayer layerParam, string tag, string prompt, string textString = "") {
-            AttributeDefinition result = new AttributeDefinition {
+            return new AttributeDefinition {
                 Position = new Point3d(0.00, y, 0.00),
                 Verifiable = false,
                 Prompt = prompt,
@@ -125,24 +125,22 @@ namespace GarsaTix {
                 Invisible = true,
                 AlignmentPoint = new Point3d(0.00, y, 0.00),
             };
-            return result;
         }
 
-        private static AttributeDefinition AttributeDefinition(Point3d position, TextStyleTableRecord textStyleId, CadLayer layerParam, string tag, string prompt, string textString = "") {
-            AttributeDefinition result = new AttributeDefinition {
+        private static AttributeDefinition AttributeDefinition(Point3d position, TextStyleTableRecord textStyle, CadLayer layerParam, string tag, string prompt, string textString = "") {
+            return new AttributeDefinition {
                 Position = position,
                 Verifiable = false,
                 Prompt = prompt,
                 Tag = tag,
                 TextString = textString,
-                TextStyleId = textStyleId.Id,
+                TextStyleId = textStyle.Id,
                 Height = 125,
                 Layer = layerParam.Name,
                 Justify = AttachmentPoint.MiddleLeft,
                 Invisible = false,
                 AlignmentPoint = new Point3d(0.00, 0.00, 0.00),
             };
-            return result;
         }
 
         /// <summary>
@@ -277,9 +275,7 @@ namespace GarsaTix {
                     throw new InvalidOperationException("Multiple regions created");
                 }
 
-                Region result = objs.Cast<Region>().First();
-
-                return result;
+                return objs.Cast<Region>().First();
             }
         }
 
@@ -316,11 +312,11 @@ namespace GarsaTix {
         }
 
         /// <summary>
-        /// Creates extended data for each captured linear segment.
+        /// Attaches extended data to the curve: the block reference, the feature and its insertion points.
         /// </summary>
         /// <param name="db"></param>
         /// <param name="tr"></param>
-        public static void AttachXDataToSelectionSetObjects(Database db, Transaction tr, Curve curve, ObjectId blockObjectId, FeatureParamViewModel featureParamViewModel) {
+        public static void AttachXDataToCurve(Database db, Transaction tr, Curve curve, ObjectId blockObjectId, FeatureParamViewModel featureParamViewModel) {
             // Open the Registered Application table for read
             RegAppTable rat = tr.GetObject(db.RegAppTableId, OpenMode.ForRead) as RegAppTable;
 
@@ -344,7 +340,7 @@ namespace GarsaTix {
                 rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (short)featureParamViewModel.InsertionPointY));
                 rb.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, (short)featureParamViewModel.InsertionPointZ));
 
-                // Append the extended data to each object in the sel
+                // Append the extended data to the curve
                 if (tr.GetObject(curve.ObjectId, OpenMode.ForWrite) is Entity entity) {
                     entity.XData = rb;
                 }

@@ -447,14 +447,14 @@ namespace GarsaTix
                                     
                                     tr.AddNewlyCreatedDBObject(blockReference, true);
 
-                                    Cad.AttachXDataToSelectionSetObjects(db, tr, path, blockReference.ObjectId, featureParamViewModel);
+                                    Cad.AttachXDataToCurve(db, tr, path, blockReference.ObjectId, featureParamViewModel);
                                     Cad.UpdateBlockReferenceAttributes(blockReference, featureParamViewModel, blockTableRecord, tr); //må sette pos først!
                                 }
                             }
                             else
                             {
                                 blockReference.Position = blockInsertPoint;
-                                Cad.AttachXDataToSelectionSetObjects(db, tr, path, blockReference.ObjectId, featureParamViewModel);
+                                Cad.AttachXDataToCurve(db, tr, path, blockReference.ObjectId, featureParamViewModel);
                                 Cad.UpdateBlockReferenceAttributes(blockReference, featureParamViewModel, blockTableRecord, tr); //må sette pos først!
                             }
 
