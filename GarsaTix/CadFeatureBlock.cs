@@ -77,13 +77,13 @@ namespace GarsaTix
 
                                 foreach(var defId in btr)
                                 {
-                                    var obj = trans.GetObject(defId, OpenMode.ForRead) as AttributeDefinition;
-                                    if(obj != null && !obj.Constant)
+                                    var attributeDefinition = trans.GetObject(defId, OpenMode.ForRead) as AttributeDefinition;
+                                    if(attributeDefinition != null && !attributeDefinition.Constant)
                                     {
                                         using (var attributeReference = new AttributeReference())
                                         {
-                                            attributeReference.SetAttributeFromBlock(obj, bref.BlockTransform);
-                                            attributeReference.Position = obj.Position.TransformBy(bref.BlockTransform);
+                                            attributeReference.SetAttributeFromBlock(attributeDefinition, bref.BlockTransform);
+                                            attributeReference.Position = attributeDefinition.Position.TransformBy(bref.BlockTransform);
 
                                             if (attributeReference.Tag.Equals("TALL", System.StringComparison.InvariantCultureIgnoreCase))
                                             {
@@ -135,7 +135,7 @@ namespace GarsaTix
                                             }
                                             else
                                             {
-                                                attributeReference.TextString = obj.TextString;
+                                                attributeReference.TextString = attributeDefinition.TextString;
                                             }
                                             bref.AttributeCollection.AppendAttribute(attributeReference);
                                             trans.AddNewlyCreatedDBObject(attributeReference, true);
