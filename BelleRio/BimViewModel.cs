@@ -47,7 +47,7 @@ namespace BelleRio
             BimBlockDeleteCommand = new RelayCommand(BimBlockDelete);
         }
 
-        public bool Val()
+        public bool HasAnyErrors()
         {
             return BimLayers.Any(l => l.HasErrors) || BimBlocks.Any(b => b.HasErrors) || HasErrors;
         }

@@ -14,7 +14,7 @@ namespace BelleRio
         {
             if (DataContext is BimViewModel bimViewModel)
             {
-                if (bimViewModel.Val())
+                if (bimViewModel.HasAnyErrors())
                 {
                     return;
                 }

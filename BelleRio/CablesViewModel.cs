@@ -24,7 +24,7 @@ namespace BelleRio
         public ObservableCollection<CableTypeViewModel> CableTypes { get; set; }
         public static CableTypeFavoriteViewModel FavoriteType { get; set; }
 
-        public bool Val()
+        public bool HasAnyErrors()
         {
             return CableTypes.Any(
                 cableTypeViewModel => cableTypeViewModel.Cables.Any(cableViewModel => cableViewModel.HasErrors)) ||

@@ -28,7 +28,7 @@ namespace TortazoLeader
 			CablesViewModel vm = this.DataContext as CablesViewModel;
 			if (vm != null)
 			{
-				if (vm.Val())
+				if (vm.HasAnyErrors())
 					return;
 			}
 			else

@@ -56,7 +56,7 @@ namespace BelleRio.Tests
                 Assert.True(vm.CanBimBlockDelete);
                 vm.BimBlockDeleteCommand.Execute(null);
                 Assert.False(vm.CanBimBlockDelete);
-                Assert.False(vm.Val());
+                Assert.False(vm.HasAnyErrors());
                 vm.Save();
             }
 
@@ -68,10 +68,10 @@ namespace BelleRio.Tests
                 var vm = new BimViewModel(ctx);
                 vm.CurrentBimLayerViewModel = vm.BimLayers.Single();
                 vm.CurrentBimLayerViewModel.ClassificationName = "";
-                Assert.True(vm.Val());
+                Assert.True(vm.HasAnyErrors());
                 vm.BimLayerDeleteCommand.Execute(null);
                 vm.BimBlocks.Single().BlockName = "";
-                Assert.True(vm.Val());
+                Assert.True(vm.HasAnyErrors());
                 vm.BimBlocks.Single().BlockName = "STIKK";
                 vm.Save();
             }

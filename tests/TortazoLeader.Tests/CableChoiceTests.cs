@@ -34,10 +34,10 @@ namespace TortazoLeader.Tests
                 Assert.Equal("PFSP 3G2,5", vm.CurrentCable.ProductName);
                 Assert.Equal("NS PFSP 3G2,5", vm.CurrentCable.NsCode);
                 Assert.Equal("1010", vm.CurrentCable.ElNo);
-                Assert.False(vm.Val());
+                Assert.False(vm.HasAnyErrors());
 
                 vm.CurrentCable = null;
-                Assert.True(vm.Val());
+                Assert.True(vm.HasAnyErrors());
             }
         }
     }
