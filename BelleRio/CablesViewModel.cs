@@ -189,9 +189,9 @@ namespace BelleRio
             cableTypeViewModel.Save();
             _context.CableTypes.Add(cableType);
 
-            var cableTypeViewModel2 = new CableTypeViewModel(cableType);
-            CableTypes.Add(cableTypeViewModel2);
-            CurrentCableType = cableTypeViewModel2;
+            var listedCableType = new CableTypeViewModel(cableType);
+            CableTypes.Add(listedCableType);
+            CurrentCableType = listedCableType;
 
             _context.SaveChanges();
         }
@@ -225,8 +225,7 @@ namespace BelleRio
             foreach (var cableTypeViewModel in CableTypes.Where(t => t != CurrentCableType))
                 cableTypeViewModel.Cables.Remove(CurrentCable);
             CurrentCableType.Cables.Remove(CurrentCable);
-            var cableViewModel = CurrentCableType.Cables.FirstOrDefault();
-            CurrentCable = cableViewModel;
+            CurrentCable = CurrentCableType.Cables.FirstOrDefault();
             _context.SaveChanges();
         }
 
@@ -349,7 +348,7 @@ namespace BelleRio
                 Name = _cableType.CableTypeName;
                 Filename = _cableType.Filename;
                 CableTypeGuid = _cableType.CableTypeGuid;
-                foreach (var cable in cableType.Cables.OrderBy(c => (object)c.ProductName, new AlphanumComparatorFast()))
+                foreach (var cable in cableType.Cables.OrderBy(c => c.ProductName, new AlphanumComparatorFast()))
                 {
                     var cvm = new CableViewModel(cable);
                     Cables.Add(cvm);
