@@ -151,10 +151,10 @@ public class FeatureParamViewModel : ObservableValidator
             ArraySurfaces.Add(surface);
         }
 
-        foreach (var featureType in _featureParametric.FeatureType.Attributes)
+        foreach (var featureTypeAttribute in _featureParametric.FeatureType.Attributes)
         {
-            var feature = _featureParametric.Attributes?.FirstOrDefault( a => a.AttributeTypeGuid == featureType.AttributeTypeGuid );
-            if (featureType is FeatureTypeAttributeParam featureTypeAttributeParam)
+            var featureAttribute = _featureParametric.Attributes?.FirstOrDefault( a => a.AttributeTypeGuid == featureTypeAttribute.AttributeTypeGuid );
+            if (featureTypeAttribute is FeatureTypeAttributeParam featureTypeAttributeParam)
             {
                 var param = new AttributeParamViewModel()
                 {
@@ -163,7 +163,7 @@ public class FeatureParamViewModel : ObservableValidator
                     AttributeTypeName = featureTypeAttributeParam.AttributeType.Name,
                     ShortName = featureTypeAttributeParam.AttributeType.ShortName,
                 };
-                if (feature is FeatureAttributeParam featureAttributeParam)
+                if (featureAttribute is FeatureAttributeParam featureAttributeParam)
                 {
                     param.Value = featureAttributeParam.Value;
                 }
@@ -183,7 +183,7 @@ public class FeatureParamViewModel : ObservableValidator
                 }
 
             }
-            else if  ( featureType is FeatureTypeAttributeString featureTypeAttributeString )
+            else if  ( featureTypeAttribute is FeatureTypeAttributeString featureTypeAttributeString )
             {
                 var attributeVm = new AttributeStringViewModel()
                 {
@@ -192,7 +192,7 @@ public class FeatureParamViewModel : ObservableValidator
                     AttributeTypeName = featureTypeAttributeString.AttributeType.Name,
                     ShortName = featureTypeAttributeString.AttributeType.ShortName,
                 };
-                if (feature is FeatureAttributeString featureAttributeString)
+                if (featureAttribute is FeatureAttributeString featureAttributeString)
                 {
                     attributeVm.Value = featureAttributeString.Value;
                 }
@@ -220,25 +220,25 @@ public class FeatureParamViewModel : ObservableValidator
             var attributeType = _modelContext.AttributeTypes.FirstOrDefault(at => at.AttributeTypeGuid == attributeVm.AttributeTypeGuid);
             if (attributeType == null)
                 return;
-            var feature = _featureParametric.Attributes.FirstOrDefault(a => a.AttributeTypeGuid == attributeVm.AttributeTypeGuid);
+            var attribute = _featureParametric.Attributes.FirstOrDefault(a => a.AttributeTypeGuid == attributeVm.AttributeTypeGuid);
             
             if (attributeType is AttributeTypeParam attributeTypeParam)
             {
                 //Param
                 if (attributeVm is AttributeParamViewModel paramVm)
                 {
-                    if ( feature == null)
+                    if ( attribute == null)
                     {
-                        feature = new FeatureAttributeParam()
+                        attribute = new FeatureAttributeParam()
                         {
                             AttributeGuid = Guid.NewGuid(),
                             AttributeType =  attributeTypeParam,
                             Feature = _featureParametric,
                             Value = paramVm.Value,
                         };
-                        _featureParametric.Attributes.Add(feature as FeatureAttributeParam);
+                        _featureParametric.Attributes.Add(attribute);
                     }
-                    else if (feature is FeatureAttributeParam featureAttributeParam)
+                    else if (attribute is FeatureAttributeParam featureAttributeParam)
                     {
                         featureAttributeParam.Value = paramVm.Value;
                     }
@@ -249,20 +249,20 @@ public class FeatureParamViewModel : ObservableValidator
             {
                 if (attributeVm is AttributeStringViewModel stringVm)
                 {
-                    if ( feature == null)
+                    if ( attribute == null)
                     {
-                        feature = new FeatureAttributeString()
+                        attribute = new FeatureAttributeString()
                         {
                             AttributeGuid = Guid.NewGuid(),
                             AttributeType =  attributeTypeString,
                             Feature = _featureParametric,
                             Value = stringVm.Value,
                         };
-                        _featureParametric.Attributes.Add(feature as FeatureAttributeString);
+                        _featureParametric.Attributes.Add(attribute);
                     }
-                    else if (feature is FeatureAttributeString featureAttributeParam)
+                    else if (attribute is FeatureAttributeString featureAttributeString)
                     {
-                        featureAttributeParam.Value = stringVm.Value;
+                        featureAttributeString.Value = stringVm.Value;
                     }
                 }
             }
