@@ -128,7 +128,7 @@ namespace BelleRio
             if (_featureBlock == null)
                 return;
 
-            this.ErrorsChanged += FeatureParamViewModel_ErrorsChanged;
+            this.ErrorsChanged += FeatureBlockViewModel_ErrorsChanged;
 
             Name = _featureBlock.Name;
             Description = _featureBlock.Description;
@@ -265,7 +265,7 @@ namespace BelleRio
             }
         }
 
-        private void FeatureParamViewModel_ErrorsChanged(object sender, System.ComponentModel.DataErrorsChangedEventArgs e)
+        private void FeatureBlockViewModel_ErrorsChanged(object sender, System.ComponentModel.DataErrorsChangedEventArgs e)
         {
             OnPropertyChanged(nameof(Errors));
         }
