@@ -236,17 +236,17 @@ namespace BelleRio
 			}
 
 			// Атрибуты для Expression (x, y, z) фигуры 
-			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeXGuid) is FeatureTypeAttributeParam X)
+			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeXGuid) is FeatureTypeAttributeParam featureTypeAttributeX)
 			{
-				_featureTypeParametric.FeatureTypeAttributeX = X;
+				_featureTypeParametric.FeatureTypeAttributeX = featureTypeAttributeX;
 			}
-			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeYGuid) is FeatureTypeAttributeParam Y)
+			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeYGuid) is FeatureTypeAttributeParam featureTypeAttributeY)
 			{
-				_featureTypeParametric.FeatureTypeAttributeY = Y;
+				_featureTypeParametric.FeatureTypeAttributeY = featureTypeAttributeY;
 			}
-			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeZGuid) is FeatureTypeAttributeParam z)
+			if (_featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == AttributeZGuid) is FeatureTypeAttributeParam featureTypeAttributeZ)
 			{
-				_featureTypeParametric.FeatureTypeAttributeZ = z;
+				_featureTypeParametric.FeatureTypeAttributeZ = featureTypeAttributeZ;
 			}
 
 			// Точки
@@ -259,31 +259,31 @@ namespace BelleRio
 
 			foreach (var point in Points)
 			{
-				var Point = _featureTypeParametric.Points.FirstOrDefault(p => p.Id == point.Id);
-				if (Point == null)
+				var storedPoint = _featureTypeParametric.Points.FirstOrDefault(p => p.Id == point.Id);
+				if (storedPoint == null)
 				{
-					Point = new Point3D();
-					Point.Id = point.Id;
-					_featureTypeParametric.Points.Add(Point);
+					storedPoint = new Point3D();
+					storedPoint.Id = point.Id;
+					_featureTypeParametric.Points.Add(storedPoint);
 				}
-				Point.DeltaX = point.DeltaX;
-				Point.DeltaY = point.DeltaY;
-				Point.DeltaZ = point.DeltaZ;
+				storedPoint.DeltaX = point.DeltaX;
+				storedPoint.DeltaY = point.DeltaY;
+				storedPoint.DeltaZ = point.DeltaZ;
 
 				if (point.Parent != null)
 				{
 					var parentPoint = _featureTypeParametric.Points.FirstOrDefault(p => p.Id == point.Parent.Id);
 					if (parentPoint != null)
 					{
-						Point.ParentPoint = parentPoint;
+						storedPoint.ParentPoint = parentPoint;
 					}
 				}
 				else
 				{
-					Point.ParentPoint = null;
+					storedPoint.ParentPoint = null;
 				}
 
-				Point.AttributeParams.Clear();
+				storedPoint.AttributeParams.Clear();
 				foreach (var attributeGuid in point.AttributeGuids)
 				{
 					var pointAttribute = _featureTypeParametric.Attributes.FirstOrDefault(a => a.AttributeGuid == attributeGuid);
@@ -291,7 +291,7 @@ namespace BelleRio
 					{
 						if (pointAttribute is FeatureTypeAttributeParam pointAttributeParam)
 						{
-							Point.AttributeParams.Add(pointAttributeParam);
+							storedPoint.AttributeParams.Add(pointAttributeParam);
 						}
 					}
 				}
