@@ -34,12 +34,12 @@ namespace BelleRio
             {
                 var attributeTypeViewModel = new AttributeViewModel { Name = attributeType.Name, Guid = attributeType.AttributeTypeGuid };
 
-                var ft = _featureTypeBlock.Attributes.FirstOrDefault(a => a.AttributeType.AttributeTypeGuid == attributeType.AttributeTypeGuid);
-                if (ft != null)
+                var featureTypeAttribute = _featureTypeBlock.Attributes.FirstOrDefault(a => a.AttributeType.AttributeTypeGuid == attributeType.AttributeTypeGuid);
+                if (featureTypeAttribute != null)
                 {
                     attributeTypeViewModel.Selected = true;
 
-                    if (ft is FeatureTypeAttributeParam fap)
+                    if (featureTypeAttribute is FeatureTypeAttributeParam fap)
                     {
                         attributeTypeViewModel.InitValue = fap.Value;
                     }
