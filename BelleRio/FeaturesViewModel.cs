@@ -40,8 +40,8 @@ public class FeaturesViewModel : ObservableValidator
                      .OrderBy(f => f.Layer.Name)
                      .ThenBy(f => f.Name))
         {
-            var feautureViewModel = new FeatureViewModel(feature);
-            Features.Add(feautureViewModel);
+            var featureViewModel = new FeatureViewModel(feature);
+            Features.Add(featureViewModel);
         }
     }
 
@@ -71,49 +71,49 @@ public class FeaturesViewModel : ObservableValidator
 
     public void New(Window owner)
     {
-        var vm = new SelectFeatureTypesViewModel(_modelContext);
-        var w = new SelectFeatureTypeWindow(vm){ Owner = owner };
-        var ok = w.ShowDialog();
+        var selectViewModel = new SelectFeatureTypesViewModel(_modelContext);
+        var selectWindow = new SelectFeatureTypeWindow(selectViewModel){ Owner = owner };
+        var ok = selectWindow.ShowDialog();
 
         if (ok != true)
         {
             return;
         }
 
-        var featureType = _modelContext?.FeatureTypes.FirstOrDefault(ft => ft.FeatureTypeGuid == vm.CurrentFeatureType.FeatureTypeGuid);
+        var featureType = _modelContext?.FeatureTypes.FirstOrDefault(ft => ft.FeatureTypeGuid == selectViewModel.CurrentFeatureType.FeatureTypeGuid);
         if (featureType is FeatureTypeParametric featureTypeParametric)
         {
-            FeatureParametric fp = _modelContext!.Features.Create<FeatureParametric>();
-            fp.FeatureGuid = Guid.NewGuid();
-            fp.FeatureType = featureTypeParametric;
-            var vm1 = new FeatureParamViewModel(fp, _modelContext);
-            var w1 = new FeatureParamWindow(vm1) { Owner = owner };
-            ok = w1.ShowDialog();
+            FeatureParametric featureParametric = _modelContext!.Features.Create<FeatureParametric>();
+            featureParametric.FeatureGuid = Guid.NewGuid();
+            featureParametric.FeatureType = featureTypeParametric;
+            var featureParamViewModel = new FeatureParamViewModel(featureParametric, _modelContext);
+            var featureWindow = new FeatureParamWindow(featureParamViewModel) { Owner = owner };
+            ok = featureWindow.ShowDialog();
             if (ok != true)
             {
                 return;
             }
 
-            _modelContext.Features.Add(fp);
-            vm1.Save();
-            Features.Add(new FeatureViewModel(fp));
+            _modelContext.Features.Add(featureParametric);
+            featureParamViewModel.Save();
+            Features.Add(new FeatureViewModel(featureParametric));
         }
         else if (featureType is FeatureTypeBlock featureTypeBlock)
         {
-            FeatureBlock fp = _modelContext!.Features.Create<FeatureBlock>();
-            fp.FeatureGuid = Guid.NewGuid();
-            fp.FeatureType = featureTypeBlock;
-            var vm1 = new FeatureBlockViewModel(fp, _modelContext);
-            var w1 = new FeatureBlockWindow(vm1) { Owner = owner };
-            ok = w1.ShowDialog();
+            FeatureBlock featureBlock = _modelContext!.Features.Create<FeatureBlock>();
+            featureBlock.FeatureGuid = Guid.NewGuid();
+            featureBlock.FeatureType = featureTypeBlock;
+            var featureBlockViewModel = new FeatureBlockViewModel(featureBlock, _modelContext);
+            var featureWindow = new FeatureBlockWindow(featureBlockViewModel) { Owner = owner };
+            ok = featureWindow.ShowDialog();
             if (ok != true)
             {
                 return;
             }
 
-            _modelContext.Features.Add(fp);
-            vm1.Save();
-            Features.Add(new FeatureViewModel(fp));
+            _modelContext.Features.Add(featureBlock);
+            featureBlockViewModel.Save();
+            Features.Add(new FeatureViewModel(featureBlock));
         }
     }
 
