@@ -78,9 +78,9 @@ public class LayersViewModel : ObservableValidator
             parentLayerTypeViewModel = cadLayerViewModel.ParentLayerTypeViewModel;
             newLayer.ParentLayerGuid = cadLayerViewModel.ParentLayerGuid;
         }
-        else if (_currentLayer is LayerTypeViewModel layerTypeViewModelTmp)
+        else if (_currentLayer is LayerTypeViewModel currentLayerType)
         {
-            parentLayerTypeViewModel = layerTypeViewModelTmp;
+            parentLayerTypeViewModel = currentLayerType;
             newLayer.ParentLayerGuid = parentLayerTypeViewModel.LayerGuid;
         }
 
@@ -128,25 +128,25 @@ public class LayersViewModel : ObservableValidator
             parentLayerTypeViewModel = cadLayerViewModel.ParentLayerTypeViewModel;
             newLayer.ParentLayerGuid = cadLayerViewModel.ParentLayerGuid;
         }
-        else if (_currentLayer is LayerTypeViewModel layerTypeViewModelTmp)
+        else if (_currentLayer is LayerTypeViewModel currentLayerType)
         {
-            parentLayerTypeViewModel = layerTypeViewModelTmp;
-            newLayer.ParentLayerGuid = layerTypeViewModelTmp.LayerGuid;
+            parentLayerTypeViewModel = currentLayerType;
+            newLayer.ParentLayerGuid = currentLayerType.LayerGuid;
         }
 
-        var layerTypeViewModel = new CadLayerViewModel(_context, newLayer, parentLayerTypeViewModel);
+        var newLayerViewModel = new CadLayerViewModel(_context, newLayer, parentLayerTypeViewModel);
 
-        var w = new CadLayerWindow(layerTypeViewModel);
+        var w = new CadLayerWindow(newLayerViewModel);
         var ok = w.ShowDialog();
         if (ok != true)
         {
             return;
         }
 
-        parentLayerTypeViewModel?.Layers.Add(layerTypeViewModel);
+        parentLayerTypeViewModel?.Layers.Add(newLayerViewModel);
 
         _context.Layers.Add(newLayer);
-        layerTypeViewModel.Save();
+        newLayerViewModel.Save();
     }
 
     public void EditLayer(Window owner)
@@ -218,9 +218,9 @@ public class LayersViewModel : ObservableValidator
                 return;
             }
 
-            var q = MessageBox.Show("Are you sure you want to delete all layers?", "Delete", MessageBoxButton.YesNo,
+            var answer = MessageBox.Show("Are you sure you want to delete all layers?", "Delete", MessageBoxButton.YesNo,
                 MessageBoxImage.Warning);
-            if (q != MessageBoxResult.Yes)
+            if (answer != MessageBoxResult.Yes)
             {
                 return;
             }
