@@ -11,7 +11,7 @@ public class AttributeTypeStringViewModel : ObservableValidator
 
     public AttributeTypeStringViewModel(AttributeTypeString attributeTypeString)
     {
-        _attributeTypeString = attributeTypeString ?? null;
+        _attributeTypeString = attributeTypeString;
         if (_attributeTypeString != null)
         {
             AttributeTypeGuid = _attributeTypeString.AttributeTypeGuid;
