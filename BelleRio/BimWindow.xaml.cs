@@ -26,7 +26,7 @@ namespace BelleRio
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             BimBlockControl.DataContext = DataContext;
-            BimControl.DataContext = DataContext;
+            BimLayerControl.DataContext = DataContext;
         }
     }
 }
