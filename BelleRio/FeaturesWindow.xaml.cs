@@ -39,7 +39,7 @@ public partial class FeaturesWindow
         vm.Delete();
     }
 
-    private void FeatureTypes_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+    private void Features_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
     {
         if (DataContext is not FeaturesViewModel vm)
         {
