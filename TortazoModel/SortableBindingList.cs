@@ -27,6 +27,7 @@ namespace TortazoModel
 
         protected override void RemoveSortCore()
         {
+            m_IsSorted = false;
             m_SortDirection = ListSortDirection.Ascending;
             m_SortProperty = null;
         }
