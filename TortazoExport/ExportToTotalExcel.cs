@@ -127,7 +127,7 @@ namespace TortazoExport
                 currentRow++;
             }
 
-            if (showPrice)
+            if (showPrice && tortazoObjects.Count > 0)
             {
                 workSheet.Cells[currentRow, currentCol].Value = $"=SUM({priceColIdSum}2:{priceColIdSum}{currentRow - 1})";
                 workSheet.Cells[currentRow, currentCol - 1].Value = $"Sum totalt:";
