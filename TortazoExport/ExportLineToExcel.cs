@@ -13,16 +13,27 @@ namespace TortazoExport
         public static void ExportToExcel(TortazoModel.TortazoModel tortazoModel, System.Windows.Forms.ProgressBar progressBar)
         {
             Application excel = new Application();
-            Workbook workBook = excel.Workbooks.Add(Properties.Settings.Default.LineSchemaFile);
-            Worksheet workSheet = workBook.ActiveSheet as Worksheet;
-            if (workSheet is null)
-                return;
+            try
+            {
+                Workbook workBook = excel.Workbooks.Add(Properties.Settings.Default.LineSchemaFile);
+                Worksheet workSheet = workBook.ActiveSheet as Worksheet;
+                if (workSheet is null)
+                {
+                    excel.Quit();
+                    return;
+                }
 
-            ExcelHeaders(excel);
+                ExcelHeaders(excel);
 
-            ExportRows(excel, workSheet, tortazoModel, progressBar);
+                ExportRows(excel, workSheet, tortazoModel, progressBar);
 
-            excel.Visible = true;
+                excel.Visible = true;
+            }
+            catch
+            {
+                excel.Quit();
+                throw;
+            }
         }
 
         private static void ExportRows(Application excel, Worksheet workSheet, TortazoModel.TortazoModel tortazoModel, System.Windows.Forms.ProgressBar progressBar)

@@ -47,6 +47,12 @@ namespace NetOffice.ExcelApi
             ActiveWorkbook.Goto(reference.ToString());
         }
 
+        public void Quit()
+        {
+            Workbooks.Items.Clear();
+            ActiveWorkbook = null;
+        }
+
         private static string NextFileName(string baseName)
         {
             var folder = Path.GetTempPath();
