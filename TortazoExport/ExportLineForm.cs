@@ -50,6 +50,9 @@ namespace TortazoExport
                 MessageBox.Show("Det oppstod en feil under TORTAZO export til Excel!\n" + oEx,
                     "Feil", MessageBoxButtons.OK,
                     MessageBoxIcon.Warning);
+                cmbExcelTemplates.Enabled = true;
+                btnBrowse.Enabled = true;
+                btnOK.Enabled = true;
                 return;
             }
 

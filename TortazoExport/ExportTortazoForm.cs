@@ -61,6 +61,9 @@ namespace TortazoExport
                 MessageBox.Show("Det oppstod en feil under TORTAZO eksport!\n" + oEx,
                     "Feil", MessageBoxButtons.OK,
                     MessageBoxIcon.Warning);
+                grpExport.Enabled = true;
+                btnOK.Enabled = true;
+                UpdateControls();
                 return;
             }
 
