@@ -64,7 +64,7 @@ namespace TORTAZO
         internal bool ShowCurrentLineObject(LineObject lineObject)
         {
             if (gridLineObjects.Rows.Count <= 0) return false;
-            int currentColumn = gridLineObjects.CurrentCell.ColumnIndex;
+            int currentColumn = gridLineObjects.CurrentCell?.ColumnIndex ?? 0;
 
             foreach (DataGridViewRow row in gridLineObjects.Rows)
             {
@@ -218,7 +218,7 @@ namespace TORTAZO
 
         private void btnSetup_Click(object sender, EventArgs e)
         {
-            var setup = new SetupColumns(_lineTableColumns);
+            using var setup = new SetupColumns(_lineTableColumns);
             if (setup.ShowDialog() != DialogResult.OK) return;
 
             SaveColumns();

@@ -152,7 +152,7 @@ public partial class TortazoObjectsControl : UserControl
     internal bool ShowCurrentTortazoObject(TortazoObject tortazoObject)
     {
         if (gridTortazoObjects.Rows.Count <= 0) return false;
-        var colInx = gridTortazoObjects.CurrentCell.ColumnIndex;
+        var colInx = gridTortazoObjects.CurrentCell?.ColumnIndex ?? 0;
         foreach (DataGridViewRow row in gridTortazoObjects.Rows)
         {
             if (row.DataBoundItem is not TortazoObject rowTortazoObject) return false;
@@ -252,7 +252,7 @@ public partial class TortazoObjectsControl : UserControl
 
     private void btnSetup_Click(object sender, EventArgs e)
     {
-        var setupColumns = new SetupColumns(_tortazoTableColumns);
+        using var setupColumns = new SetupColumns(_tortazoTableColumns);
         if (setupColumns.ShowDialog() != DialogResult.OK) return;
         SaveColumns();
     }
@@ -269,9 +269,10 @@ public partial class TortazoObjectsControl : UserControl
             Cursor = Cursors.Default;
             form.ShowDialog();
         }
-        catch
+        catch (Exception ex)
         {
             Cursor = Cursors.Default;
+            MessageBox.Show("Det oppstod en feil under TORTAZO eksport!\n" + ex.Message, "Feil", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
     }
 
