@@ -904,9 +904,9 @@ namespace TORTAZO
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // ignored
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage($"\nEndringen ble ikke lagret: {ex.Message}\n");
             }
         }
 
@@ -965,9 +965,9 @@ namespace TORTAZO
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // ignored
+                Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage($"\nEndringen ble ikke lagret: {ex.Message}\n");
             }
         }
 
