@@ -137,7 +137,7 @@ namespace CadSelector
 
         private static void RemoveTortazoPaths(IList<string> paths)
         {
-            for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
+            for (var pathIndex = paths.Count - 1; pathIndex >= 0; pathIndex--)
             {
                 var path = paths[pathIndex];
                 if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)
@@ -212,7 +212,7 @@ namespace CadSelector
 
         public static void RemovePrinterStyleSheetDir(IList<string> paths)
         {
-            for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
+            for (var pathIndex = paths.Count - 1; pathIndex >= 0; pathIndex--)
             {
                 var path = paths[pathIndex];
                 if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)
@@ -287,7 +287,7 @@ namespace CadSelector
 
         public static void RemoveTortazoToolPalettePath(IList<string> paths)
         {
-            for (var pathIndex = paths.Count - 1; pathIndex > 0; pathIndex--)
+            for (var pathIndex = paths.Count - 1; pathIndex >= 0; pathIndex--)
             {
                 var path = paths[pathIndex];
                 if (path.IndexOf(LocationConstants.TORTAZO2027, StringComparison.InvariantCultureIgnoreCase) > 0)

@@ -137,7 +137,7 @@ namespace CadSelector
  
         private static void RemoveTortazoPaths(IList<string> paths)
         {
-            for (var index = paths.Count - 1; index > 0; index--)
+            for (var index = paths.Count - 1; index >= 0; index--)
             {
                 var path = paths[index];                
                 if (path.IndexOf(LocationConstants.TORTAZO2027, System.StringComparison.InvariantCultureIgnoreCase) > 0)
@@ -188,7 +188,7 @@ namespace CadSelector
         
         public static void RemovePrinterStyleSheetDir( IList<string> paths)
         {
-            for (var index = paths.Count - 1; index > 0; index--)
+            for (var index = paths.Count - 1; index >= 0; index--)
             {
                 var path = paths[index];               
                 if (path.IndexOf(LocationConstants.TORTAZO2027, System.StringComparison.InvariantCultureIgnoreCase) > 0)
@@ -239,7 +239,7 @@ namespace CadSelector
  
         public static void RemoveTortazoToolPalettePath(IList<string> paths)
         {
-            for (var index = paths.Count - 1; index > 0; index--)
+            for (var index = paths.Count - 1; index >= 0; index--)
             {
                 var path = paths[index];
                 
