@@ -13,24 +13,24 @@ public static class AutoCadAdapter
         for (var j = 0; j < 2; j++)
         {
             var registryView = j == 0 ? RegistryView.Registry64 : RegistryView.Registry32;
-            var localMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
-            var currentUser = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
+            using var localMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
+            using var currentUser = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
 
-            var autodeskData = localMachine.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD");
+            using var autodeskData = localMachine.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD");
             if (autodeskData != null)
             {
                 var releaseKeys = autodeskData.GetSubKeyNames();
 
                 foreach (var releaseKey in releaseKeys)
                 {
-                    var release = autodeskData.OpenSubKey(releaseKey);
+                    using var release = autodeskData.OpenSubKey(releaseKey);
                     if (release == null) continue;
 
                     var version = releaseKey;
                     var releaseNames = release.GetSubKeyNames();
                     foreach (var productKeyName in releaseNames)
                     {
-                        var key = release.OpenSubKey(productKeyName);
+                        using var key = release.OpenSubKey(productKeyName);
                         if (key == null) continue;
 
                         var productName = key.GetValue("ProductNameGlob");
@@ -51,7 +51,7 @@ public static class AutoCadAdapter
                         var pos = keyName.IndexOf("\\", StringComparison.Ordinal);
 
                         keyName = keyName.Substring(pos + 1) + "\\Profiles";
-                        var profilesKey = currentUser.OpenSubKey(keyName);
+                        using var profilesKey = currentUser.OpenSubKey(keyName);
 
                         if (profilesKey == null) continue;
 
@@ -59,7 +59,7 @@ public static class AutoCadAdapter
 
                         foreach (var profileName in profileNames)
                         {
-                            var profile = profilesKey.OpenSubKey(profileName);
+                            using var profile = profilesKey.OpenSubKey(profileName);
                             if (profile == null) continue;
 
                             var fullKeyName = keyName + "\\" + profileName;

@@ -16,17 +16,17 @@ namespace CadSelector
             for (var registryIndex = 0; registryIndex < 2; registryIndex++)
             {
                 RegistryView registryView = registryIndex == 0 ? RegistryView.Registry64 : RegistryView.Registry32;
-                RegistryKey computerRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
-                RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
-                var autoCadLtKey = computerRegistryKey.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD LT");
+                using RegistryKey computerRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
+                using RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
+                using var autoCadLtKey = computerRegistryKey.OpenSubKey("SOFTWARE\\Autodesk\\AutoCAD LT");
                 if (autoCadLtKey == null) continue;
                 foreach (string productKeyName in autoCadLtKey.GetSubKeyNames())
                 {
-                    var releaseKey = autoCadLtKey.OpenSubKey(productKeyName);
+                    using var releaseKey = autoCadLtKey.OpenSubKey(productKeyName);
                     if (releaseKey == null) continue;
                     foreach (var localeKeyName in releaseKey.GetSubKeyNames())
                     {
-                        var localeKey = releaseKey.OpenSubKey(localeKeyName);
+                        using var localeKey = releaseKey.OpenSubKey(localeKeyName);
                         if (localeKey == null) continue;
                         var productNameObject = localeKey.GetValue("ProductName");
                         if (productNameObject == null) continue;
@@ -44,12 +44,12 @@ namespace CadSelector
                         var hkeyLocalMachineIndex = autoCadItemPath.IndexOf("\\", StringComparison.Ordinal);
                         autoCadItemPath = autoCadItemPath.Substring(hkeyLocalMachineIndex + 1) + "\\Profiles";
 
-                        var profilesKey = registryKey.OpenSubKey(autoCadItemPath);
+                        using var profilesKey = registryKey.OpenSubKey(autoCadItemPath);
                         if (profilesKey == null) continue;
                         foreach (var name in profilesKey.GetSubKeyNames())
                         {
                             if (string.Compare(name, "<<Unnamed Profile>>", StringComparison.InvariantCultureIgnoreCase) != 0) continue;
-                            var profileKey = profilesKey.OpenSubKey(name);
+                            using var profileKey = profilesKey.OpenSubKey(name);
                             if (profileKey == null) continue;
 
                             var autoCad = new AutoCadLt

@@ -14,10 +14,10 @@ namespace CadSelector
             var bricsCadVersions = new List<BricsCad>();
             
             RegistryView registryView = RegistryView.Registry64;           
-            RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
-            RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
+            using RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
+            using RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32);
  
-            var bricsCadVersionsKey = localKey.OpenSubKey(@"SOFTWARE\Bricsys\Bricscad");
+            using var bricsCadVersionsKey = localKey.OpenSubKey(@"SOFTWARE\Bricsys\Bricscad");
             if (bricsCadVersionsKey is null)
             {
                 return  null;
@@ -25,7 +25,7 @@ namespace CadSelector
             
             foreach (var titledNumberKeyName in bricsCadVersionsKey.GetSubKeyNames())
             {
-                var titledNumberKey = bricsCadVersionsKey.OpenSubKey(titledNumberKeyName);
+                using var titledNumberKey = bricsCadVersionsKey.OpenSubKey(titledNumberKeyName);
                 if (titledNumberKey is null)
                 {
                     continue;
@@ -33,7 +33,7 @@ namespace CadSelector
 
                 foreach (var bricsCadVersionKeyName in titledNumberKey.GetSubKeyNames())
                 {
-                    var bricsCadVersionKey = titledNumberKey.OpenSubKey(bricsCadVersionKeyName);
+                    using var bricsCadVersionKey = titledNumberKey.OpenSubKey(bricsCadVersionKeyName);
                     if (bricsCadVersionKey is null)
                     {
                         continue;
@@ -48,7 +48,7 @@ namespace CadSelector
                         string key = bricsCadVersionKey.Name;
                         var indexOf = key.IndexOf(@"\", System.StringComparison.Ordinal);
                         key = $@"{key.Substring(indexOf + 1)}\Profiles";
-                        var profileKey = userKey.OpenSubKey(key);
+                        using var profileKey = userKey.OpenSubKey(key);
                         if (profileKey is null)
                         {
                             continue;
@@ -56,7 +56,7 @@ namespace CadSelector
  
                         foreach (var profile in profileKey.GetSubKeyNames())
                         {
-                            var profileSubKey = profileKey.OpenSubKey(profile);
+                            using var profileSubKey = profileKey.OpenSubKey(profile);
                             if (profileSubKey is not null)
                             {
                                 BricsCad bricsCad = new()
