@@ -75,9 +75,9 @@ namespace CadSelector
         public static List<string> SupportSearchFilePath(AutoCadLt autoCad)
         {
             var splitSign = new[] { LocationConstants.PathSeparator };
-            var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
+            using var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var supportKeyPath = autoCad.AutoCadKey + "\\General";
-            var supportKey = registryKey.OpenSubKey(supportKeyPath);
+            using var supportKey = registryKey.OpenSubKey(supportKeyPath);
             if (supportKey == null)
             {
                 return null;
@@ -124,9 +124,9 @@ namespace CadSelector
 
         private static void SetPath(AutoCadLt autoCad, string value, string name)
         {
-            var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
+            using var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var generalKeyPath = autoCad.AutoCadKey + "\\General";
-            var generalKey = registryKey.OpenSubKey(generalKeyPath, true);
+            using var generalKey = registryKey.OpenSubKey(generalKeyPath, true);
             if (generalKey == null)
             {
                 return;
@@ -198,9 +198,9 @@ namespace CadSelector
         public static List<string> GetPrinterStyleSheetDir(AutoCadLt autoCad)
         {
             var splitSign = new[] { LocationConstants.PathSeparator };
-            var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
+            using var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var generalKeyPath = autoCad.AutoCadKey + "\\General";
-            var generalKey = registryKey.OpenSubKey(generalKeyPath);
+            using var generalKey = registryKey.OpenSubKey(generalKeyPath);
             if (generalKey == null)
             {
                 return null;
@@ -273,9 +273,9 @@ namespace CadSelector
         public static List<string> GetToolPalettePaths(AutoCadLt autoCad)
         {
             var splitSign = new[] { LocationConstants.PathSeparator };
-            var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
+            using var registryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, autoCad.RegistryView);
             var generalKeyPath = autoCad.AutoCadKey + "\\General";
-            var generalKey = registryKey.OpenSubKey(generalKeyPath);
+            using var generalKey = registryKey.OpenSubKey(generalKeyPath);
             if (generalKey == null)
             {
                 return null;

@@ -81,9 +81,9 @@ namespace CadSelector
         {
             string[] separators = [LocationConstants.PathSeparator];
  
-            RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
+            using RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
-            var configKey = userKey.OpenSubKey(subKeyName);
+            using var configKey = userKey.OpenSubKey(subKeyName);
             if (configKey is null)
             {
                 return null;
@@ -128,9 +128,9 @@ namespace CadSelector
  
         private static void SetPath(BricsCad bricsCad, string value, string name)
         {
-            RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
+            using RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
-            var configKey = userKey.OpenSubKey(subKeyName,true);
+            using var configKey = userKey.OpenSubKey(subKeyName,true);
             if (configKey is null) { return; }
             configKey.SetValue(name, value);
         }
@@ -178,10 +178,10 @@ namespace CadSelector
         public static List<string> GetPrinterStyleSheetDir(BricsCad bricsCad)
         {
             string[] separators = [LocationConstants.PathSeparator];
-            RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
+            using RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
  
-            var configKey = userKey.OpenSubKey(subKeyName);
+            using var configKey = userKey.OpenSubKey(subKeyName);
             if (configKey is null) { return null; }
             return configKey.GetValue("PlotStylePath").ToString().Split(separators, System.StringSplitOptions.RemoveEmptyEntries).ToList();
         }
@@ -229,10 +229,10 @@ namespace CadSelector
         public static List<string> GetToolPalettePaths(BricsCad bricsCad)
         {
             string[] separators = [LocationConstants.PathSeparator];
-            RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
+            using RegistryKey userKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, bricsCad.RegistryView);
             string subKeyName = $@"{bricsCad.BricsCadKey}\Config";
  
-            var configKey = userKey.OpenSubKey(subKeyName);
+            using var configKey = userKey.OpenSubKey(subKeyName);
             if (configKey is null) { return null; }
             return configKey.GetValue("ToolPalettePath").ToString().Split(separators, System.StringSplitOptions.RemoveEmptyEntries).ToList();
         }
