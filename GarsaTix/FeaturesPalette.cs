@@ -233,9 +233,15 @@ namespace GarsaTix
         {
             if (_modifiedPathId == ObjectId.Null || _busy) return;
             _busy = true;
-            UpdateSolid(_modifiedPathId);
-            _modifiedPathId = ObjectId.Null;
-            _busy = false;
+            try
+            {
+                UpdateSolid(_modifiedPathId);
+            }
+            finally
+            {
+                _modifiedPathId = ObjectId.Null;
+                _busy = false;
+            }
         }
 
         private void Db_ObjectModified(object sender, ObjectEventArgs e)
