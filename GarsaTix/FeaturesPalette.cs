@@ -204,7 +204,14 @@ namespace GarsaTix
 
                         if (_context.Layers.FirstOrDefault(l => l.LayerGuid == featureParamViewModel.Layer.LayerGuid) is CadLayer cadLayer)
                         {
-                            CadFeatureParametricLine.CreateParamLine(fpar, featureParamViewModel, lineId, ObjectId.Null, cadLayer);
+                            try
+                            {
+                                CadFeatureParametricLine.CreateParamLine(fpar, featureParamViewModel, lineId, ObjectId.Null, cadLayer);
+                            }
+                            finally
+                            {
+                                InitEvents();
+                            }
                         }
                         break;
                     }
@@ -334,8 +341,14 @@ namespace GarsaTix
                             }
                             var lineId = pr.ObjectId;
                             StopEvents();
-                            CadFeatureParametricLine.CreateParamLine(featP, featureParamViewModel, lineId, ObjectId.Null, cadLayer);
-                            InitEvents();
+                            try
+                            {
+                                CadFeatureParametricLine.CreateParamLine(featP, featureParamViewModel, lineId, ObjectId.Null, cadLayer);
+                            }
+                            finally
+                            {
+                                InitEvents();
+                            }
                         }
                         break;
                     }
