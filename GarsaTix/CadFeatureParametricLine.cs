@@ -90,7 +90,10 @@ namespace GarsaTix
                                 blockTableRecord = tr.GetObject(blockId, OpenMode.ForWrite) as BlockTableRecord;
 
                                 if (blockTableRecord == null)
+                                {
+                                    ed.CurrentUserCoordinateSystem = currentCs;
                                     return;
+                                }
 
                                 foreach (var objectId in blockTableRecord)
                                 {
@@ -170,7 +173,10 @@ namespace GarsaTix
                             }
 
                             if (innerPath == null)
+                            {
+                                ed.CurrentUserCoordinateSystem = currentCs;
                                 return;
+                            }
 
                             //move polyline to origo before extrude
                             var toOrigin = polylineStartPoint3d.GetVectorTo(Point3d.Origin);
