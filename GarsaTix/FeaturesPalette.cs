@@ -68,8 +68,9 @@ namespace GarsaTix
                 }
                 _context.SaveChanges();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nError: " + ex);
             }
         }
 
@@ -85,8 +86,9 @@ namespace GarsaTix
                 }
                 CadFeatureBlock.CreateTortazoLeader(_currentCable);
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\nError: " + ex);
             }
         }
 
@@ -301,7 +303,7 @@ namespace GarsaTix
                     }
                     catch (System.Exception ex)
                     {
-                        Console.WriteLine(ex);
+                        ed.WriteMessage("\nError: " + ex);
                     }
                     break;
             }
