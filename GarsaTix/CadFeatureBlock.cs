@@ -156,7 +156,7 @@ namespace GarsaTix
             }
             catch (System.Exception ex)
             {
-                System.Console.WriteLine(ex);
+                ed.WriteMessage("\nError: " + ex);
             }
         }
 
@@ -285,7 +285,7 @@ namespace GarsaTix
             }
             catch (System.Exception ex)
             {
-                System.Console.WriteLine(ex);
+                ed.WriteMessage("\nError: " + ex);
             }
 
 
