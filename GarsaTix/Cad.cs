@@ -241,7 +241,7 @@ namespace GarsaTix {
             Vector3d xaxis = pt1.GetVectorTo(pt2).GetNormal();
             Vector3d yaxis;
 
-            if (xaxis.IsEqualTo(zaxis)) {
+            if (xaxis.IsEqualTo(zaxis) || xaxis.IsEqualTo(-zaxis)) {
                 yaxis = cs.Yaxis;
 
                 // The Zaxis will then be the calculated xaxis.
