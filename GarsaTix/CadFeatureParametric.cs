@@ -130,6 +130,7 @@ namespace GarsaTix
                                                                 acSolGap.Layer = cad.LayerTortazo3D.Name;
 
                                                                 acSol.BooleanOperation(BooleanOperationType.BoolUnite, acSolGap);
+                                                                acSolGap.Erase();
                                                             }
                                                         }
 
