@@ -86,6 +86,8 @@ namespace GarsaTix
                                         IntegerCollection intCol = new IntegerCollection();
 
                                         acSol.CreateSculptedSolid(solids.ToArray(), intCol); //CreateSculptedSolid es compatible para completar la figura
+                                        foreach (Entity acSurf in solids)
+                                            acSurf.Dispose();
 
                                         acBlkTblRec.AppendEntity(acSol);
 
@@ -125,6 +127,8 @@ namespace GarsaTix
                                                                 IntegerCollection intColGap = new IntegerCollection();
 
                                                                 acSolGap.CreateSculptedSolid(solidsArray.ToArray(), intColGap); //CreateSculptedSolid es compatible para completar la figura
+                                                                foreach (Entity acSurf in solidsArray)
+                                                                    acSurf.Dispose();
                                                                 acBlkTblRec.AppendEntity(acSolGap);
 
                                                                 acSolGap.Layer = cad.LayerTortazo3D.Name;
@@ -194,7 +198,7 @@ namespace GarsaTix
                             if (blkRecId != ObjectId.Null)
                             {
                                 // Insert the block into the current space
-                                BlockReference acBlkRef = new BlockReference(new Point3d(0, 0, 0), blkRecId);
+                                using BlockReference acBlkRef = new BlockReference(new Point3d(0, 0, 0), blkRecId);
                                 acBlkRef.Normal = ucs.CoordinateSystem3d.Zaxis;
 
 
