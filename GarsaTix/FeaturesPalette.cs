@@ -260,7 +260,7 @@ namespace GarsaTix
             var ed = doc.Editor;
 
             if (e.DBObject is not Curve) return;
-            var xdata = e.DBObject.GetXDataForApplication(Cad.APP_NAME);
+            using var xdata = e.DBObject.GetXDataForApplication(Cad.APP_NAME);
             if (xdata == null) return;
 
             _modifiedPathId = e.DBObject.ObjectId;
@@ -367,7 +367,7 @@ namespace GarsaTix
             using (var tr = db.TransactionManager.StartTransaction())
             {
                 var obj = tr.GetObject(objectId, OpenMode.ForWrite);
-                var resbuf = obj.GetXDataForApplication(Cad.APP_NAME);
+                using var resbuf = obj.GetXDataForApplication(Cad.APP_NAME);
                 if (resbuf == null) return;
                 values = resbuf.AsArray();
                 tr.Commit();
