@@ -127,6 +127,7 @@ namespace GarsaTix
                                                     var fieldEvaluationResult = field.EvaluationStatus;
                                                     if (fieldEvaluationResult.Status != FieldEvaluationStatus.Success)
                                                     {
+                                                        field.Dispose();
                                                         continue;
                                                     }
                                                     attributeReference.SetField(field);
