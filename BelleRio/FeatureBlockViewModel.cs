@@ -201,7 +201,7 @@ namespace BelleRio
             {
                 var attributeType = _modelContext.AttributeTypes.FirstOrDefault(at => at.AttributeTypeGuid == attributeVm.AttributeTypeGuid);
                 if (attributeType == null)
-                    return;
+                    continue;
 
                 var attribute = _featureBlock.Attributes.FirstOrDefault(a => a.AttributeTypeGuid == attributeVm.AttributeTypeGuid);
 
