@@ -47,7 +47,7 @@ namespace ValvaVo
 
         public override string ValueAsString
         {
-            get => Value.ToString(CultureInfo.InvariantCulture);
+            get => Value;
         }
 
         [Column("ValueString")] public string Value { get; set; }
