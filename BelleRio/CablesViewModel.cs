@@ -292,6 +292,8 @@ namespace BelleRio
                     {
                         var cable = _context.Cables.FirstOrDefault(c => c.CableGuid == cableViewModel.CableGuid);
                         if (cable != null) _context.Cables.Remove(cable);
+                        foreach (var cableTypeViewModel in CableTypes.Where(t => t != CurrentCableType))
+                            cableTypeViewModel.Cables.Remove(cableViewModel);
                     }
                     CurrentCableType.Cables.Clear();
                 }
