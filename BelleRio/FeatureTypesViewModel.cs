@@ -11,8 +11,13 @@ namespace BelleRio
     public class FeatureTypesViewModel : ObservableValidator
     {
         private ModelContext _context;
+        private FeatureTypeViewModel? _currentFeatureType;
 
-        public FeatureTypeViewModel? CurrentFeatureType { get; set; }
+        public FeatureTypeViewModel? CurrentFeatureType
+        {
+            get { return _currentFeatureType; }
+            set { SetProperty(ref _currentFeatureType, value); }
+        }
 
         public ObservableCollection<FeatureTypeViewModel> 
             FeatureTypes { get; set; } = new();
