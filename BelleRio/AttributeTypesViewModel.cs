@@ -137,6 +137,7 @@ public class AttributeTypesViewModel : ObservableValidator
                 break;
             }
         }
+        OnPropertyChanged("CurrentDescription");
     }
 
     public void Delete()
