@@ -279,7 +279,7 @@ namespace BelleRio
         {
             get
             {
-                var paramString = string.Join("+", Attributes.OfType<ValvaVo.FeatureAttributeParam>().Select(v => v.ValueAsString));
+                var paramString = string.Join("+", Attributes.OfType<AttributeParamViewModel>().Select(v => v.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
                 return $"TORTAZO_{Name}_{paramString}_{FeatureGuid:N}";
             }
         }
