@@ -210,9 +210,10 @@ namespace GarsaTix
                             {
                                 CadFeatureParametricLine.CreateParamLine(fpar, featureParamViewModel, lineId, ObjectId.Null, cadLayer);
                             }
-                            finally
+                            catch
                             {
                                 InitEvents();
+                                throw;
                             }
                         }
                         break;
